@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses CutManager's behaviour without any changes.
+/// </summary>
+public class MiniCutManager : CutManager
+{
+}
