@@ -223,7 +223,7 @@ public class SetCabinetManager : MonoBehaviour
                 break;
             case ItemState.NBUY:
                 string fMessage = string.Format("[454545FF]{0}을(를) 구매하시겠습니까?[-]", selectedItem.mSetData.name);
-                PopupBuyItemClass mBuyItem = new PopupBuyItemClass(selectedItem.mSetData, selectedItem.mSetData.price, null, fMessage, "의상 구매");
+                PopupBuyItemClass mBuyItem = new PopupBuyItemClass(selectedItem.mSetData, selectedItem.mSetData.price, null, fMessage, "의상 구매", null);
                 Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupBuyItemObj, CallbackPopupBuySetItem, mBuyItem);
                 break;
             case ItemState.PACKAGENBUY:

@@ -172,7 +172,7 @@ public class Test : BCScene
 
 		// Replace rather than push, so going back cannot return to this exam; the warning text
 		// says the same.
-		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.Story.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData(new StoryData(CharacterList.g1, seq, StoryType.TEST, ending)));
+		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.Story.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData(new StoryData(CharacterList.g1, seq, StoryType.TEST, ending), true));
 		
 	}
 

@@ -222,7 +222,7 @@ public class Wait : BCScene {
 	void CallbackPopupClubWait(PopupRespond respond, object obj) {
 		if (respond == PopupRespond.YES) {
 			CharacterList who = (CharacterList)obj;
-			BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Club.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfClub(who));
+			BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Club.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfClub(who, null));
 		}
 	}
 	public void OnClickBtLike() {

@@ -1,0 +1,225 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// The root scene (SceneList.Base), loaded first and never unloaded. It prepares the save data,
+/// the XML tables and the time sync, lets the intro play, then loads the first scene. Its static
+/// events relay what the outside services report (video ads, Google login and load, package
+/// purchases, Twitter posts) to the scenes and popups.
+/// </summary>
+public class Base : MonoBehaviour
+{
+	public static event Action EventFinishedVideo;
+	public static event Action EventPopupCancelGoogleLoad;
+	public static event Action<bool> EventGoogleLogin;
+	public static event Action<GoogleLoadType> EventGoogleLoad;
+	public static event Action<PackageItemData> EventFinishGetRewardPackageItem;
+	public static event Action<SnsShareType> EventFinishedTwitterShare;
+
+	/// <summary>
+	/// The intro under this scene; it starts by itself and calls EndAniIntro when it has played.
+	/// </summary>
+	public IntroManager mIntro;
+
+	//Base 씬에 함께 놓이는 매니저들 (씬 파일에서 연결)
+	public BCSceneManager mSceneManager;
+	public BaseSingleton mBaseSingleton;
+	public TopbarManager mTopbarManager;
+	public BannerManager mBannerManager;
+	public TouchParticleManager mTouchParticleManager;
+
+	/// <summary>
+	/// Save data and tables are ready before any Start of this scene reads them (the top bar
+	/// reads the money in its Start).
+	/// </summary>
+	void Awake()
+	{
+		Singleton<SaveData>.Instance.Init();
+		// GetXmlData reads every table in its Awake, which runs when the instance is made.
+		if (Singleton<GetXmlData>.Instance.listStoryTitle.Count == 0)
+		{
+			Debug.LogError("Base : the XML tables are empty");
+		}
+	}
+
+	void Start()
+	{
+		Singleton<TimeManager>.Instance.startGetServerTime();
+
+		if (mIntro == null)
+		{
+			EndAniIntro();
+		}
+	}
+
+	void OnEnable()
+	{
+		Singleton<Day7VideoAdManager>.Instance.Day7VideoAdFinished += OnVideoAdFinished;
+		SA.Common.Pattern.Singleton<SPTwitter>.Instance.OnPostingCompleteAction += OnTwitterPostComplete;
+	}
+
+	void OnDisable()
+	{
+		Singleton<Day7VideoAdManager>.Instance.Day7VideoAdFinished -= OnVideoAdFinished;
+		SA.Common.Pattern.Singleton<SPTwitter>.Instance.OnPostingCompleteAction -= OnTwitterPostComplete;
+	}
+
+	/// <summary>
+	/// Called by the intro once its opening animation has played: the first scene comes in and
+	/// the intro closes over it.
+	/// </summary>
+	public void EndAniIntro()
+	{
+		if (BCSceneManager.Instance.sceneStack.Count == 0)
+		{
+			BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Permission.ToString());
+		}
+
+		if (mIntro != null)
+		{
+			mIntro.StartClose();
+		}
+	}
+
+	#region 보상 비디오
+	/// <summary>
+	/// The video was started for CommonFieldManager.videoType: CHARGE pays rewardVideo up to the
+	/// daily maximum, ATTEND pays the attendance reward once more. HINT is counted by ChoiceManager,
+	/// which listens to the ad manager itself.
+	/// </summary>
+	private void OnVideoAdFinished()
+	{
+		switch (Singleton<CommonFieldManager>.Instance.videoType)
+		{
+			case CommonFieldManager.VIDEOTYPE.CHARGE:
+				PayChargeVideo();
+				break;
+			case CommonFieldManager.VIDEOTYPE.ATTEND:
+				PayReward(Singleton<CommonFieldManager>.Instance.rewardOfAttent);
+				break;
+			default:
+				break;
+		}
+
+		RaiseFinishedVideo();
+	}
+
+	/// <summary>
+	/// Same daily rule as PopupChargeVideoLayout: the count starts over on a new calendar day.
+	/// </summary>
+	private void PayChargeVideo()
+	{
+		SaveData _save = Singleton<SaveData>.Instance;
+		DateTime _now = Singleton<TimeManager>.Instance.Now;
+		if (_save.lastTimeOfVideoAdCharge.Date != _now.Date)
+		{
+			_save.numberOfChargeVideo = 0;
+		}
+
+		if (_save.numberOfChargeVideo >= Singleton<CommonFieldManager>.Instance.maxOfNumberOfChargeVideo)
+		{
+			Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage("오늘은 더 이상 보상을 받을 수 없습니다.", 3f);
+			return;
+		}
+
+		_save.numberOfChargeVideo = _save.numberOfChargeVideo + 1;
+		_save.lastTimeOfVideoAdCharge = _now;
+		PayReward(Singleton<CommonFieldManager>.Instance.rewardVideo);
+	}
+	#endregion
+
+	#region 트위터 공유
+	/// <summary>
+	/// A finished post pays the share reward of CommonFieldManager.mSnsShareType: the app share
+	/// (charge card EVENT1) once ever, an illustration share rewardOfIllust; then the share is
+	/// announced with that type.
+	/// </summary>
+	private void OnTwitterPostComplete(TWResult _result)
+	{
+		if (_result.IsSucceeded == false)
+		{
+			Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage("트위터 공유를 실패했습니다.", 3f);
+			return;
+		}
+
+		SnsShareType _type = Singleton<CommonFieldManager>.Instance.mSnsShareType;
+		switch (_type)
+		{
+			case SnsShareType.APPSHARE:
+				if (Singleton<SaveData>.Instance.IsHasGetRewardOfChargeEvent(ChargeType.EVENT1) == false)
+				{
+					long _reward = Singleton<CommonFieldManager>.Instance.rewardAppShare;
+					PayReward(_reward);
+					// EVENT1 is only recorded as claimed there; the gems were paid above.
+					Singleton<SaveData>.Instance.AddChargeEventOfGetReward(ChargeType.EVENT1, _reward.ToString());
+				}
+				break;
+			case SnsShareType.ILLUST:
+				PayReward(Singleton<CommonFieldManager>.Instance.rewardOfIllust);
+				break;
+			default:
+				break;
+		}
+
+		Singleton<CommonFieldManager>.Instance.mSnsShareType = SnsShareType.NONE;
+		RaiseFinishedTwitterShare(_type);
+	}
+	#endregion
+
+	private void PayReward(long _gem)
+	{
+		Singleton<SaveData>.Instance.money += _gem;
+		Singleton<CommonFieldManager>.Instance.CloudTempSave();
+		Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(string.Format("보상으로 보석 {0}개를 획득하였습니다.", _gem), 3f);
+	}
+
+	#region 이벤트 발생
+	public static void RaiseFinishedVideo()
+	{
+		if (EventFinishedVideo != null)
+		{
+			EventFinishedVideo();
+		}
+	}
+
+	public static void RaisePopupCancelGoogleLoad()
+	{
+		if (EventPopupCancelGoogleLoad != null)
+		{
+			EventPopupCancelGoogleLoad();
+		}
+	}
+
+	public static void RaiseGoogleLogin(bool _result)
+	{
+		if (EventGoogleLogin != null)
+		{
+			EventGoogleLogin(_result);
+		}
+	}
+
+	public static void RaiseGoogleLoad(GoogleLoadType _type)
+	{
+		if (EventGoogleLoad != null)
+		{
+			EventGoogleLoad(_type);
+		}
+	}
+
+	public static void RaiseFinishGetRewardPackageItem(PackageItemData _data)
+	{
+		if (EventFinishGetRewardPackageItem != null)
+		{
+			EventFinishGetRewardPackageItem(_data);
+		}
+	}
+
+	public static void RaiseFinishedTwitterShare(SnsShareType _type)
+	{
+		if (EventFinishedTwitterShare != null)
+		{
+			EventFinishedTwitterShare(_type);
+		}
+	}
+	#endregion
+}

@@ -1,0 +1,5 @@
+// BtExtentManager indexes its sprites by this value: COMMON 0, EXTENT 1.
+public enum BtExtentState {
+	COMMON,
+	EXTENT
+}

@@ -1,0 +1,4 @@
+public enum ButtonDirection {
+	LEFT,
+	RIGHT
+}

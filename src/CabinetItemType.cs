@@ -1,0 +1,4 @@
+public enum CabinetItemType {
+	PART,
+	SET
+}

@@ -1,0 +1,13 @@
+public enum ChargeType {
+	NONE,
+	INAPP1,
+	INAPP2,
+	INAPP3,
+	INAPP4,
+	VIDEOAD,
+	EVENT1,
+	EVENT2,
+	EVENT3,
+	EVENT4,
+	EVENT5
+}

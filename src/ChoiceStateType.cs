@@ -1,0 +1,6 @@
+// btStoryObjs[(int)type] in Choice.cs, one button per value.
+public enum ChoiceStateType {
+	COMMON,
+	DATE,
+	SPECIALDATE
+}

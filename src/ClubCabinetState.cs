@@ -1,0 +1,5 @@
+// aniName/posY/RotX in ClubCabinetManager start with the open values ("ClubCabinetAni_Open").
+public enum ClubCabinetState {
+	OPEN,
+	CLOSE
+}

@@ -1,0 +1,5 @@
+public enum EndingType {
+	NONE,
+	NORMAL,
+	SPECIAL
+}

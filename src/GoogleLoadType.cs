@@ -1,0 +1,6 @@
+// Spelling (COMPELETE, FAILE) as the callers write it.
+public enum GoogleLoadType {
+	COMPELETE,
+	FAILE,
+	EMPTY
+}

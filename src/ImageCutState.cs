@@ -1,0 +1,5 @@
+// Names are animation clip suffixes ("{action}_OPEN", "IllustUIAni_CLOSE").
+public enum ImageCutState {
+	OPEN,
+	CLOSE
+}

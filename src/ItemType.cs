@@ -1,0 +1,5 @@
+// Names are part of item ids ("{who}_LOOKSET_{n}").
+public enum ItemType {
+	LOOKSET,
+	LOOKPARTS
+}

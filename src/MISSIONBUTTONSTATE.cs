@@ -1,0 +1,5 @@
+public enum MISSIONBUTTONSTATE {
+	NREADY,
+	READY,
+	COMPLETE
+}

@@ -1,0 +1,5 @@
+public enum PopupRespond {
+	YES,
+	NO,
+	CANCEL
+}

@@ -1,0 +1,5 @@
+// Test.mResultObjs is indexed by value.
+public enum ResultType {
+	COMPLETE,
+	FAIL
+}

@@ -1,0 +1,14 @@
+// Names are the scene names given to BCSceneManager.
+public enum SceneList {
+	Base,
+	Permission,
+	Login,
+	Main,
+	Wait,
+	Choice,
+	Story,
+	Club,
+	Album,
+	EndingChoice,
+	Test
+}

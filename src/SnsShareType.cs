@@ -1,0 +1,6 @@
+public enum SnsShareType {
+	NONE,
+	ILLUST,
+	APPSHARE,
+	LOOK
+}

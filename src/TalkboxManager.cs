@@ -1,0 +1,54 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// A character's talk box: after GetInitTime() it shows a line picked from GetList(), and every
+/// GetWaitTime() the next one. Subclasses say which lines and which times.
+/// </summary>
+public abstract class TalkboxManager : MonoBehaviour {
+	public UILabel labelTalk;
+	public GameObject talkboxObj;
+
+	protected CharacterList mWho;
+
+	public void SetValue(CharacterList _who)
+	{
+		mWho = _who;
+		Init();
+
+		// 다시 불리면 처음부터
+		StopAllCoroutines();
+		StartCoroutine(ShowTalkbox());
+	}
+
+	private IEnumerator ShowTalkbox()
+	{
+		ControlActiveTalkbox(TalkboxState.CLOSE);
+
+		yield return new WaitForSeconds(GetInitTime());
+
+		while (true) {
+			List<TalkboxData> _list = GetList();
+			if (_list != null && _list.Count > 0) {
+				labelTalk.text = _list[Random.Range(0, _list.Count)].message;
+				ControlActiveTalkbox(TalkboxState.OPEN);
+			}
+
+			yield return new WaitForSeconds(GetWaitTime());
+		}
+	}
+
+	protected abstract void Init();
+
+	protected abstract float GetInitTime();
+
+	protected abstract float GetWaitTime();
+
+	protected abstract List<TalkboxData> GetList();
+
+	protected virtual void ControlActiveTalkbox(TalkboxState _changeState)
+	{
+		Singleton<CommonFieldManager>.Instance.ControlActiveObj(_changeState == TalkboxState.OPEN, talkboxObj);
+	}
+}

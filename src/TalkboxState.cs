@@ -1,0 +1,5 @@
+// TalkboxManager.ControlActiveTalkbox shows or hides the talk box.
+public enum TalkboxState {
+	CLOSE,
+	OPEN
+}

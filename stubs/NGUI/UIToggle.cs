@@ -1,0 +1,35 @@
+// Stand-in for NGUI's UIToggle: keeps its value; a change runs its onChange handlers with
+// UIToggle.current set to it. Toggles of one group (group != 0) are exclusive: turning one on turns
+// the others off first (each raising its own change).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIToggle : MonoBehaviour {
+	public static UIToggle current;
+	static readonly List<UIToggle> active = new List<UIToggle>();
+
+	public int group;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	bool mValue;
+
+	public bool value {
+		get { return mValue; }
+		set { Set(value); }
+	}
+
+	void Set(bool v) {
+		if (mValue == v) return;
+		if (v && group != 0) {
+			foreach (UIToggle t in active.ToArray())
+				if (t != null && t != this && t.group == group && t.mValue) t.Set(false);
+		}
+		mValue = v;
+		UIToggle previous = current;
+		current = this;
+		try { EventDelegate.Execute(onChange); }
+		finally { current = previous; }
+	}
+
+	protected virtual void OnEnable() { active.Add(this); }
+	protected virtual void OnDisable() { active.Remove(this); }
+}

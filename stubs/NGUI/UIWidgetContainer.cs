@@ -1,0 +1,5 @@
+// Stand-in for NGUI's UIWidgetContainer: the base of UIGrid.
+using UnityEngine;
+
+public class UIWidgetContainer : MonoBehaviour {
+}

@@ -1,0 +1,199 @@
+// Stand-in for the Unity engine: scene files. SceneFile.Build makes a scene's root object and fills the inspector
+// fields of its components the way a saved scene would, with what the player's SceneTable says.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+
+namespace UnityEngine {
+	// Marks a non-public field as one the scene file fills.
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute {
+	}
+
+	// What the inspector would hold. Keys are "TypeName.fieldName" (the component's runtime type or a base type).
+	public class SceneTable {
+		public Dictionary<string, Type> components = new Dictionary<string, Type>();
+		public Dictionary<string, Type[]> elementComponents = new Dictionary<string, Type[]>();
+		public Dictionary<string, int> arrayLengths = new Dictionary<string, int>();
+		public HashSet<string> prefabs = new HashSet<string>();
+		public Dictionary<string, object> values = new Dictionary<string, object>();
+	}
+
+	public static class SceneFile {
+		const int MaxDepth = 6;
+
+		// An active root named sceneName carrying sceneComponent, every field wired; Awake/OnEnable run once
+		// the whole tree is in place.
+		public static GameObject Build(string sceneName, Type sceneComponent, SceneTable table) {
+			var b = new Builder(table ?? new SceneTable());
+			GameObject root;
+			EngineLoop.suspend++;
+			try {
+				root = new GameObject(sceneName);
+				Component c = root.AddComponent(sceneComponent);
+				if (c != null) b.queue.Enqueue((c, root, 0));
+				b.Run();
+			} finally {
+				EngineLoop.suspend--;
+			}
+			EngineLoop.Refresh(root);
+			return root;
+		}
+
+		sealed class Builder {
+			readonly SceneTable table;
+			internal readonly Queue<(Component comp, GameObject scope, int depth)> queue = new Queue<(Component, GameObject, int)>();
+
+			internal Builder(SceneTable table) {
+				this.table = table;
+			}
+
+			// Breadth first, so that a scene's own fields are made (and found again) before deeper ones.
+			internal void Run() {
+				while (queue.Count > 0) {
+					var (comp, scope, depth) = queue.Dequeue();
+					foreach (FieldInfo f in Fields(comp.GetType())) Wire(comp, f, scope, depth);
+				}
+			}
+
+			void Wire(Component c, FieldInfo f, GameObject scope, int depth) {
+				Type ft = f.FieldType;
+				if (Lookup(table.values, c, f, out object value)) {
+					try {
+						f.SetValue(c, Convert(value, ft));
+					} catch (Exception e) {
+						Debug.LogError("SceneFile: " + c.GetType().Name + "." + f.Name + ": " + e.Message);
+					}
+					return;
+				}
+				Lookup(table.components, c, f, out Type tableType);
+				bool prefab = IsPrefab(c, f);
+				if (ft == typeof(GameObject)) {
+					f.SetValue(c, MakeObject(c, f.Name, tableType, prefab, scope, depth));
+				} else if (typeof(Component).IsAssignableFrom(ft)) {
+					f.SetValue(c, MakeComponent(c, f.Name, ft, tableType, scope, depth, true));
+				} else if (ft.IsArray || IsList(ft)) {
+					Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+					bool refs = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
+					bool perElement = Lookup(table.elementComponents, c, f, out Type[] types);
+					int n = perElement ? types.Length : Lookup(table.arrayLengths, c, f, out int len) ? len : -1;
+					if (n < 0) {
+						if (f.GetValue(c) == null) f.SetValue(c, NewCollection(ft, et, 0));
+						return;
+					}
+					IList items = NewCollection(ft, et, n);
+					if (refs) {
+						for (int i = 0; i < n; i++) {
+							Type each = perElement ? types[i] : tableType;
+							string name = f.Name + "_" + i;
+							items[i] = et == typeof(GameObject)
+								? MakeObject(c, name, each, prefab, scope, depth)
+								: (object)MakeComponent(c, name, et, each, scope, depth, false);
+						}
+					}
+					f.SetValue(c, items);
+				} else if (ft == typeof(string) && f.GetValue(c) == null) {
+					f.SetValue(c, "");
+				}
+			}
+
+			// A new child named after the field, inactive; a prefab asset (outside the scene) when the table says so.
+			GameObject MakeObject(Component owner, string name, Type compType, bool prefab, GameObject scope, int depth) {
+				if (depth >= MaxDepth) return null;
+				var g = new GameObject(name);
+				if (prefab) {
+					g.MarkAsset();
+					scope = g;
+				} else {
+					g.transform.SetParentInternal(owner.transform, false);
+					g.selfActive = false;
+				}
+				if (compType != null && typeof(Component).IsAssignableFrom(compType) && !compType.IsAbstract) {
+					Component comp = g.AddComponent(compType);
+					if (comp != null) queue.Enqueue((comp, scope, depth + 1));
+				}
+				return g;
+			}
+
+			// The scene's existing component of that type, else a new child carrying a new one.
+			// Transform fields always get their own child: every object has a Transform.
+			Component MakeComponent(Component owner, string name, Type fieldType, Type tableType, GameObject scope, int depth, bool reuse) {
+				Type ct = tableType != null && fieldType.IsAssignableFrom(tableType) ? tableType : fieldType;
+				if (ct.IsAbstract || ct.IsInterface) return null;
+				if (reuse && ct != typeof(Transform)) {
+					Component found = scope.FindComponent(ct, true);
+					if (found != null) return found;
+				}
+				if (depth >= MaxDepth) return null;
+				var g = new GameObject(name);
+				g.transform.SetParentInternal(owner.transform, false);
+				if (ct == typeof(Transform)) return g.transform;
+				Component comp = g.AddComponent(ct);
+				if (comp != null) queue.Enqueue((comp, scope, depth + 1));
+				return comp;
+			}
+
+			bool IsPrefab(Component c, FieldInfo f) {
+				foreach (string key in Keys(c, f))
+					if (table.prefabs.Contains(key)) return true;
+				return false;
+			}
+
+			static bool Lookup<T>(Dictionary<string, T> d, Component c, FieldInfo f, out T value) {
+				foreach (string key in Keys(c, f))
+					if (d.TryGetValue(key, out value)) return true;
+				value = default(T);
+				return false;
+			}
+
+			// "Type.field" for the runtime type and each base type, most derived first.
+			static IEnumerable<string> Keys(Component c, FieldInfo f) {
+				for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine"; t = t.BaseType) {
+					string n = t.Name;
+					int tick = n.IndexOf('`');
+					yield return (tick < 0 ? n : n.Substring(0, tick)) + "." + f.Name;
+				}
+			}
+		}
+
+		// Instance fields a scene file holds (public or [SerializeField]; not static, const, readonly,
+		// [NonSerialized] or delegates), base class first; fields declared on engine types are left alone.
+		static IEnumerable<FieldInfo> Fields(Type type) {
+			var chain = new List<Type>();
+			for (Type t = type; t != null && t.Namespace != "UnityEngine"; t = t.BaseType) chain.Insert(0, t);
+			foreach (Type t in chain)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
+				}
+		}
+
+		static bool IsList(Type t) {
+			return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+		}
+
+		static IList NewCollection(Type ft, Type et, int n) {
+			if (ft.IsArray) return Array.CreateInstance(et, n);
+			var list = (IList)Activator.CreateInstance(ft);
+			for (int i = 0; i < n; i++) list.Add(et.IsValueType ? Activator.CreateInstance(et) : null);
+			return list;
+		}
+
+		static object Convert(object v, Type t) {
+			if (v == null || t.IsInstanceOfType(v)) return v;
+			Type u = Nullable.GetUnderlyingType(t) ?? t;
+			if (u.IsEnum) return v is string s ? Enum.Parse(u, s) : Enum.ToObject(u, v);
+			if ((t.IsArray || IsList(t)) && v is IEnumerable items && !(v is string)) {
+				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+				var all = new List<object>();
+				foreach (object o in items) all.Add(Convert(o, et));
+				IList result = NewCollection(t, et, all.Count);
+				for (int i = 0; i < all.Count; i++) result[i] = all[i];
+				return result;
+			}
+			return System.Convert.ChangeType(v, u, CultureInfo.InvariantCulture);
+		}
+	}
+}
