@@ -32,7 +32,7 @@ namespace UnityEngine {
 			EngineLoop.suspend++;
 			try {
 				root = new GameObject(sceneName);
-				Component c = root.AddComponent(sceneComponent);
+				Component c = sceneComponent == null ? null : root.AddComponent(sceneComponent);
 				if (c != null) b.queue.Enqueue((c, root, 0));
 				b.Run();
 			} finally {
