@@ -89,13 +89,14 @@ namespace UnityEngine {
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) {
+			if (!includeInactive && !activeInHierarchy) return default(T);
 			Component c = FindComponent(typeof(T), includeInactive);
 			return c == null ? default(T) : (T)(object)c;
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
 			var found = new List<T>();
-			Collect(found, includeInactive);
+			if (includeInactive || activeInHierarchy) Collect(found, includeInactive);
 			return found.ToArray();
 		}
 

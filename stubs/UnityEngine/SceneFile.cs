@@ -122,17 +122,28 @@ namespace UnityEngine {
 			Component MakeComponent(Component owner, string name, Type fieldType, Type tableType, GameObject scope, int depth, bool reuse) {
 				Type ct = tableType != null && fieldType.IsAssignableFrom(tableType) ? tableType : fieldType;
 				if (ct.IsAbstract || ct.IsInterface) return null;
-				if (reuse && ct != typeof(Transform)) {
+				if (reuse && Shared(ct)) {
 					Component found = scope.FindComponent(ct, true);
-					if (found != null) return found;
+					if (found != null && used.Add((owner, found))) return found;
 				}
 				if (depth >= MaxDepth) return null;
 				var g = new GameObject(name);
 				g.transform.SetParentInternal(owner.transform, false);
 				if (ct == typeof(Transform)) return g.transform;
 				Component comp = g.AddComponent(ct);
-				if (comp != null) queue.Enqueue((comp, scope, depth + 1));
+				if (comp != null) {
+					used.Add((owner, comp));
+					queue.Enqueue((comp, scope, depth + 1));
+				}
 				return comp;
+			}
+
+			// The game's own components are found again (managers are shared); engine parts and NGUI widgets
+			// belong to their field, as each sits on its own object in a scene; one owner never gets one object twice.
+			readonly HashSet<(Component, Component)> used = new HashSet<(Component, Component)>();
+
+			static bool Shared(Type t) {
+				return t.Namespace != "UnityEngine" && !t.Name.StartsWith("UI") && t != typeof(SpringPanel) && !typeof(UITweener).IsAssignableFrom(t);
 			}
 
 			bool IsPrefab(Component c, FieldInfo f) {
