@@ -42,9 +42,21 @@ namespace UnityEngine {
 			return PlayClip(GetClip(animation));
 		}
 
+		// Animation events at the end of a clip (wired by the scene file).
+		internal event System.Action clipEnd;
+
 		bool PlayClip(AnimationClip c) {
 			playingUntil = EngineLoop.time + c.length;
+			if (clipEnd != null) EndAt(playingUntil);
 			return true;
+		}
+
+		void EndAt(double until) {
+			EngineLoop.Post(() => {
+				if (playingUntil != until) return;
+				if (EngineLoop.time < until) EndAt(until);
+				else if (gameObject != null && gameObject.activeInHierarchy) clipEnd();
+			});
 		}
 
 		public void Stop() {

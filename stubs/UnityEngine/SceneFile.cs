@@ -19,6 +19,33 @@ namespace UnityEngine {
 		public Dictionary<string, int> arrayLengths = new Dictionary<string, int>();
 		public HashSet<string> prefabs = new HashSet<string>();
 		public Dictionary<string, object> values = new Dictionary<string, object>();
+		// Objects no field names: key "TypeName" → active children of the object carrying that component, one
+		// per type listed (named after the type, "_i" for repeats), each carrying that component.
+		public Dictionary<string, Type[]> children = new Dictionary<string, Type[]>();
+		// Own field values: key "TypeName.field" of an array field → element i's, key "TypeName" → child i's
+		// (of `children`); field name → value, winning over `values`. A null entry gives nothing own.
+		public Dictionary<string, Dictionary<string, object>[]> elementValues = new Dictionary<string, Dictionary<string, object>[]>();
+		// GameObject fields whose child starts active (holders of clones), and component fields that always
+		// get their own child (a popup's own character) instead of the scene's existing component.
+		public HashSet<string> active = new HashSet<string>();
+		public HashSet<string> own = new HashSet<string>();
+		// Handlers wired on the object a field gets, one per element (one for a plain field).
+		public Dictionary<string, SceneHandler[]> handlers = new Dictionary<string, SceneHandler[]>();
+	}
+
+	// A handler the inspector wires: the owner's method (with fixed arguments) goes into the list field
+	// `list` (onChange, onFinished...) of the field's component, or runs at the end of each clip an
+	// Animation plays when `list` is "clipEnd" (an animation event).
+	public class SceneHandler {
+		public string list;
+		public string method;
+		public object[] args;
+
+		public SceneHandler(string list, string method, params object[] args) {
+			this.list = list;
+			this.method = method;
+			this.args = args ?? new object[0];
+		}
 	}
 
 	public static class SceneFile {
@@ -54,12 +81,64 @@ namespace UnityEngine {
 			internal void Run() {
 				while (queue.Count > 0) {
 					var (comp, scope, depth) = queue.Dequeue();
+					MakeChildren(comp, scope, depth);
 					foreach (FieldInfo f in Fields(comp.GetType())) Wire(comp, f, scope, depth);
 				}
 			}
 
+			readonly Dictionary<Component, Dictionary<string, object>> ownValues = new Dictionary<Component, Dictionary<string, object>>();
+
+			void MakeChildren(Component c, GameObject scope, int depth) {
+				Type[] types = null;
+				Dictionary<string, object>[] values = null;
+				foreach (string key in TypeKeys(c.GetType())) {
+					if (types == null && table.children.TryGetValue(key, out types)) table.elementValues.TryGetValue(key, out values);
+				}
+				if (types == null || depth >= MaxDepth) return;
+				for (int i = 0; i < types.Length; i++) {
+					var g = new GameObject(types[i].Name + (i > 0 ? "_" + i : ""));
+					g.transform.SetParentInternal(c.transform, false);
+					Component child = g.AddComponent(types[i]);
+					if (child == null) continue;
+					SetOwn(child, values, i);
+					queue.Enqueue((child, scope, depth + 1));
+				}
+			}
+
+			void SetOwn(Component c, Dictionary<string, object>[] values, int i) {
+				if (values != null && i < values.Length && values[i] != null) ownValues[c] = values[i];
+			}
+
+			// The made object's handlers: into its component's list field, or at the end of its Animation's clips.
+			void AddHandler(Component owner, FieldInfo f, object made, int i) {
+				if (!Lookup(table.handlers, owner, f, out SceneHandler[] hs) || i >= hs.Length || hs[i] == null || made == null) return;
+				SceneHandler h = hs[i];
+				foreach (Component comp in made is GameObject go ? go.components.ToArray() : new[] { (Component)made }) {
+					if (h.list == "clipEnd" && comp is Animation ani) {
+						ani.clipEnd += () => Call(owner, h.method, h.args);
+						return;
+					}
+					FieldInfo lf = comp.GetType().GetField(h.list);
+					if (lf != null && lf.GetValue(comp) is IList list) {
+						Type et = lf.FieldType.GetGenericArguments()[0];
+						list.Add(Activator.CreateInstance(et, owner, h.method, h.args));
+						return;
+					}
+				}
+			}
+
+			static void Call(Component owner, string method, object[] args) {
+				MethodInfo m = owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (m == null) Debug.LogError("SceneFile: no method " + method + " on " + owner.GetType().Name);
+				else m.Invoke(owner, args);
+			}
+
 			void Wire(Component c, FieldInfo f, GameObject scope, int depth) {
 				Type ft = f.FieldType;
+				if (ownValues.TryGetValue(c, out var mine) && mine.TryGetValue(f.Name, out object myValue)) {
+					f.SetValue(c, Convert(myValue, ft));
+					return;
+				}
 				if (Lookup(table.values, c, f, out object value)) {
 					try {
 						f.SetValue(c, Convert(value, ft));
@@ -70,10 +149,16 @@ namespace UnityEngine {
 				}
 				Lookup(table.components, c, f, out Type tableType);
 				bool prefab = IsPrefab(c, f);
+				bool starts = Lookup(table.active, c, f);
 				if (ft == typeof(GameObject)) {
-					f.SetValue(c, MakeObject(c, f.Name, tableType, prefab, scope, depth));
+					GameObject g = MakeObject(c, f.Name, tableType, prefab, scope, depth);
+					if (g != null && starts) g.selfActive = true;
+					f.SetValue(c, g);
+					AddHandler(c, f, g, 0);
 				} else if (typeof(Component).IsAssignableFrom(ft)) {
-					f.SetValue(c, MakeComponent(c, f.Name, ft, tableType, scope, depth, true));
+					Component made = MakeComponent(c, f.Name, ft, tableType, scope, depth, !Lookup(table.own, c, f));
+					f.SetValue(c, made);
+					AddHandler(c, f, made, 0);
 				} else if (ft.IsArray || IsList(ft)) {
 					Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
 					bool refs = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
@@ -84,13 +169,19 @@ namespace UnityEngine {
 						return;
 					}
 					IList items = NewCollection(ft, et, n);
+					Lookup(table.elementValues, c, f, out Dictionary<string, object>[] values);
 					if (refs) {
 						for (int i = 0; i < n; i++) {
 							Type each = perElement ? types[i] : tableType;
 							string name = f.Name + "_" + i;
-							items[i] = et == typeof(GameObject)
+							object made = et == typeof(GameObject)
 								? MakeObject(c, name, each, prefab, scope, depth)
 								: (object)MakeComponent(c, name, et, each, scope, depth, false);
+							if (made is GameObject g && starts) g.selfActive = true;
+							Component carried = made as Component ?? (made is GameObject go && go.components.Count > 1 ? go.components[1] : null);
+							if (carried != null) SetOwn(carried, values, i);
+							items[i] = made;
+							AddHandler(c, f, made, i);
 						}
 					}
 					f.SetValue(c, items);
@@ -150,6 +241,19 @@ namespace UnityEngine {
 				foreach (string key in Keys(c, f))
 					if (table.prefabs.Contains(key)) return true;
 				return false;
+			}
+
+			static bool Lookup(HashSet<string> set, Component c, FieldInfo f) {
+				foreach (string key in Keys(c, f))
+					if (set.Contains(key)) return true;
+				return false;
+			}
+
+			static IEnumerable<string> TypeKeys(Type type) {
+				for (Type t = type; t != null && t.Namespace != "UnityEngine"; t = t.BaseType) {
+					int tick = t.Name.IndexOf('`');
+					yield return tick < 0 ? t.Name : t.Name.Substring(0, tick);
+				}
 			}
 
 			static bool Lookup<T>(Dictionary<string, T> d, Component c, FieldInfo f, out T value) {
