@@ -22,9 +22,15 @@ public class AssetBundleManager : Singleton<AssetBundleManager>
 
 	/// <summary>
 	/// Loads the bundles one after the other. The first error calls downloadFailed and stops;
-	/// when every bundle is in, downloadComplete.
+	/// when every bundle is in, downloadComplete. The loading runs on this manager, so it goes on
+	/// when the caller that waits for it is closed or covered.
 	/// </summary>
 	public IEnumerator assetBundleRequestArray(string[] urls, int version)
+	{
+		yield return StartCoroutine(RequestArray(urls, version));
+	}
+
+	private IEnumerator RequestArray(string[] urls, int version)
 	{
 		for (int i = 0; i < urls.Length; i++)
 		{

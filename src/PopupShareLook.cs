@@ -122,10 +122,10 @@ public class PopupShareLook : BCLayer_Ann {
 		}
 		isShared = true;
 
+		Singleton<CommonFieldManager>.Instance.ControlActiveObj(false, btShareObj);
+
 		Singleton<SaveData>.Instance.money += reward;
 		Singleton<CommonFieldManager>.Instance.CloudTempSave();
 		Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(string.Format("보상으로 보석 {0}개를 획득하였습니다.", reward), 3f);
-
-		Singleton<CommonFieldManager>.Instance.ControlActiveObj(false, btShareObj);
 	}
 }

@@ -31,7 +31,12 @@ public abstract class TalkboxManager : MonoBehaviour {
 		while (true) {
 			List<TalkboxData> _list = GetList();
 			if (_list != null && _list.Count > 0) {
-				labelTalk.text = _list[Random.Range(0, _list.Count)].message;
+				int _index = Random.Range(0, _list.Count);
+				// 방금 뜬 말이 다시 뽑히면 그 다음 말로
+				if (_list.Count > 1 && _list[_index].message == labelTalk.text) {
+					_index = (_index + 1) % _list.Count;
+				}
+				labelTalk.text = _list[_index].message;
 				ControlActiveTalkbox(TalkboxState.OPEN);
 			}
 
