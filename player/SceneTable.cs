@@ -51,7 +51,7 @@ namespace Player {
 			Active(t, "TopbarManager.uiObjs", "TopbarManager.gemAniParent", "TopbarManager.btGemObj");
 			Prefab(t, "TopbarManager.gemAniPrefab", typeof(GemAniManager));
 			t.prefabs.Add("TouchParticleManager.touchPrefab");
-			t.children["Base"] = new[] { typeof(CameraShake) };
+			t.children["Base"] = new[] { typeof(BCSceneManager), typeof(BaseSingleton), typeof(TopbarManager), typeof(BannerManager), typeof(TouchParticleManager), typeof(CameraShake) };
 
 			// The charge popup: the tab toggles (indexed by ChargeTabType) and one card per ChargeType / free charge.
 			t.arrayLengths["PopupChargeManager.tab"] = Count<ChargeTabType>();

@@ -21,12 +21,6 @@ public class Base : MonoBehaviour
 	/// </summary>
 	public IntroManager mIntro;
 
-	//Base 씬에 함께 놓이는 매니저들 (씬 파일에서 연결)
-	public BCSceneManager mSceneManager;
-	public BaseSingleton mBaseSingleton;
-	public TopbarManager mTopbarManager;
-	public BannerManager mBannerManager;
-	public TouchParticleManager mTouchParticleManager;
 
 	/// <summary>
 	/// Save data and tables are ready before any Start of this scene reads them (the top bar
