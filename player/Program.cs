@@ -194,9 +194,12 @@ namespace Player {
 			GameObject baseRoot = GameObject.Find("Base");
 			if (baseRoot != null)
 				foreach (PopupToast toast in baseRoot.GetComponentsInChildren<PopupToast>(false)) Widgets(toast.gameObject, null);
+			// The top bar's gems, while the scene shows its data group (uiObjs[1]).
+			var bar = (TopbarManager)UnityEngine.Object.FindObjectOfType(typeof(TopbarManager));
+			if (bar != null && bar.uiObjs.Length > 1 && bar.uiObjs[1].activeInHierarchy) Console.Out.WriteLine(PathOf(bar.labelGem.gameObject) + ": " + bar.labelGem.text);
 		}
 
-		// Active labels (one line each: a line break shows as \n) and buttons under root, leaving out the subtrees in
+		// Active labels (one line each: a line break shows as \n), buttons and shown images under root, leaving out the subtrees in
 		// skip (printed on their own).
 		static void Widgets(GameObject root, List<GameObject> skip) {
 			foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(false)) {
@@ -205,6 +208,8 @@ namespace Player {
 				if (label != null) Console.Out.WriteLine(PathOf(mb.gameObject) + ": " + (label.text ?? "").Replace("\n", "\\n"));
 				UIButton button = mb as UIButton;
 				if (button != null) Console.Out.WriteLine("[button] " + PathOf(mb.gameObject) + " " + (button.isEnabled ? "enabled" : "disabled"));
+				UI2DSprite image = mb as UI2DSprite;
+				if (image != null && image.sprite2D != null) Console.Out.WriteLine("[image] " + PathOf(mb.gameObject) + ": " + image.sprite2D.name);
 			}
 		}
 

@@ -99,6 +99,7 @@ namespace Player {
 			Popup(t, "PopupManager_Main.popupDownloadResourcesPrefab", typeof(PopupDownloadResources), true);
 			Active(t, "Main.btCuponObj");   // hidden on iOS only
 			t.arrayLengths["PopupDownloadResources.btArrows"] = 2;
+			t.components["PopupDownloadResources.btStartObj"] = typeof(UIButton);   // shown by look once the bundles are in
 			t.children["PopupDownloadResources"] = Repeat(typeof(PopupResourceBookManager), 5);
 			t.elementValues["PopupDownloadResources"] = Each("mWho", Suitors);
 			t.arrayLengths["PopupResourceBookManager.face"] = 2;   // indexed by CharacterFaceSeq
@@ -149,6 +150,9 @@ namespace Player {
 			Popup(t, "PopupManager_Choice.popupIsGoDate", typeof(PopupIsGoDate));
 			Popup(t, "PopupManager_Choice.popupAfterDatePreview", typeof(PopupAfterDatePreview));
 			t.arrayLengths["Choice.btStoryObjs"] = Count<ChoiceStateType>();
+			t.elementComponents["Choice.btStoryObjs"] = Repeat(typeof(UIButton), Count<ChoiceStateType>());   // shown by look
+			t.components["Choice.btSkipObj"] = typeof(UIButton);
+			t.parents["ChoiceItemManager.mChoiceItemLayout"] = typeof(ChoiceWrapContent);   // the wrap content's items
 			t.arrayLengths["ChoiceItemManager.mChoiceItemLayout"] = 5;
 			t.elementValues["ChoiceItemManager.mChoiceItemLayout"] = Each("who", Suitors);
 			t.arrayLengths["ChoiceItemManager.mChoiceMarkLayout"] = 5;
@@ -178,6 +182,7 @@ namespace Player {
 			// The tween's finish and the cover clip's end event.
 			t.handlers["PrologueTextManager.tweenAlpha"] = new[] { new SceneHandler("onFinished", "OnFinishTweenAlpha") };
 			t.handlers["StoryCoverManager.ani"] = new[] { new SceneHandler("clipEnd", "InActiveCoverObj") };
+			t.components["IllusteCutManager.shareObj"] = typeof(UIButton);   // the last cut's share button, shown by look
 		}
 
 		// Club: the club popups, the cabinet (closet rows, item grids per ClubItemType, tabs per ClubTabType),
@@ -224,6 +229,7 @@ namespace Player {
 			t.arrayLengths["AlbumIllustItemManager.coverImage"] = 2;   // TOP, BOTTOM
 			t.arrayLengths["AlbumIllustItemManager.innerImage"] = 2;
 			t.arrayLengths["AlbumDataManager.mCharacterManager"] = 2;   // setNumber {1, 2}
+			t.components["AlbumIllustCutManager.dataObj"] = typeof(UIButton);   // the open viewer, shown by look
 		}
 
 		// EndingChoice: the confirm popup; the ending buttons (everyone = g1, then each suitor), the selection
@@ -240,6 +246,7 @@ namespace Player {
 		static void Test(SceneTable t) {
 			t.arrayLengths["Test.mCharmingPointSliderManager"] = 2;
 			t.arrayLengths["Test.mResultObjs"] = Count<ResultType>();
+			t.elementComponents["Test.mResultObjs"] = Repeat(typeof(UIButton), Count<ResultType>());   // shown by look: _0 pass, _1 fail
 			Prefab(t, "Test.testRewardItemPrefab", typeof(TestRewardItemLayout));
 			Active(t, "Test.testRewardItemParent");
 		}

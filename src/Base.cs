@@ -50,12 +50,14 @@ public class Base : MonoBehaviour
 	{
 		Singleton<Day7VideoAdManager>.Instance.Day7VideoAdFinished += OnVideoAdFinished;
 		SA.Common.Pattern.Singleton<SPTwitter>.Instance.OnPostingCompleteAction += OnTwitterPostComplete;
+		Singleton<Day7InappManager>.Instance.OnPurchaseResult += OnPurchaseResult;
 	}
 
 	void OnDisable()
 	{
 		Singleton<Day7VideoAdManager>.Instance.Day7VideoAdFinished -= OnVideoAdFinished;
 		SA.Common.Pattern.Singleton<SPTwitter>.Instance.OnPostingCompleteAction -= OnTwitterPostComplete;
+		Singleton<Day7InappManager>.Instance.OnPurchaseResult -= OnPurchaseResult;
 	}
 
 	/// <summary>
@@ -157,6 +159,63 @@ public class Base : MonoBehaviour
 
 		Singleton<CommonFieldManager>.Instance.mSnsShareType = SnsShareType.NONE;
 		RaiseFinishedTwitterShare(_type);
+	}
+	#endregion
+
+	#region 인앱 결제
+	/// <summary>
+	/// The store's answer to a purchase. Unpaid only says so. A paid gem item (InappKey.commonInapp1..4 =
+	/// INAPP1..4) pays its chargeData gems; a paid package (InappKey.premiumInapp1..4 = package seq 1..4)
+	/// gives its gems, looks and hints, is kept in g1's inventory (what PopupPackageItemManager and Wait
+	/// read as bought) and is announced.
+	/// </summary>
+	private void OnPurchaseResult(string _inappKey, bool _isPaid)
+	{
+		if (_isPaid == false)
+		{
+			Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage("결제가 완료되지 않았습니다.", 3f);
+			return;
+		}
+
+		int _index = Array.IndexOf(new string[] { InappKey.commonInapp1, InappKey.commonInapp2, InappKey.commonInapp3, InappKey.commonInapp4 }, _inappKey);
+		if (_index >= 0)
+		{
+			PayReward(long.Parse(new ChargeData().FindData(ChargeType.INAPP1 + _index).rewardGem));
+			return;
+		}
+
+		int _seq = Array.IndexOf(new string[] { InappKey.premiumInapp1, InappKey.premiumInapp2, InappKey.premiumInapp3, InappKey.premiumInapp4 }, _inappKey) + 1;
+		PackageItemData _package = Singleton<GetXmlData>.Instance.listPackageItemData.Find(p => p.seq == _seq);
+		if (_package == null)
+		{
+			Debug.LogError("Base : no item for the purchase " + _inappKey);
+			return;
+		}
+
+		SaveData _save = Singleton<SaveData>.Instance;
+		foreach (string _look in _package.rewardLookId.Split('%'))
+		{
+			if (_look != string.Empty)
+			{
+				_save.dicCharacterData[(CharacterList)Enum.Parse(typeof(CharacterList), _look.Split('_')[0])].AddInventory(_look);
+			}
+		}
+		if (_seq == 2)
+		{
+			for (int i = 1; i <= 5; i++)
+			{
+				_save.dicCharacterData[(CharacterList)i].isBoughtHint = true;
+			}
+		}
+		_save.dicCharacterData[CharacterList.g1].AddInventory(_package.id);
+
+		long _gem = 0;
+		foreach (string _part in _package.rewardGem.Split('%'))
+		{
+			_gem += long.Parse(_part);
+		}
+		PayReward(_gem);
+		RaiseFinishGetRewardPackageItem(_package);
 	}
 	#endregion
 

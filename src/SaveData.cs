@@ -234,7 +234,7 @@ public class SaveData : Singleton<SaveData>
 		     lastTimeOfDailyMission.Month != Singleton<TimeManager>.Instance.Now.Month ||
 		     lastTimeOfDailyMission.Year != Singleton<TimeManager>.Instance.Now.Year) {
 			isGetRewardOfMission.deleteData(_missionType.ToString());
-			_dicNumberOfMission.data [_missionType.ToString ()] = 0;
+			_dicNumberOfMission.SetData (_missionType.ToString (), 0);
 			// The single shared timestamp is updated when any mission type resets, so a later
 			// check for another type on the same day will not reset that type.
 			lastTimeOfDailyMission = Singleton<TimeManager>.Instance.Now;

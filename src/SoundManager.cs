@@ -2,13 +2,13 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Plays the game's sounds by their SoundString names: a name starting with "bgm" is music
-/// (one at a time), any other name an effect. Everything plays at the saved sound volume and
-/// follows its changes.
+/// Plays the game's sounds by their SoundString names: a name starting with "bgm" or "ending"
+/// (EndingChoice's music, ending_ch) is music (one at a time), any other name an effect.
+/// Everything plays at the saved sound volume and follows its changes.
 /// </summary>
 public class SoundManager : Singleton<SoundManager>
 {
-	private const string musicPrefix = "bgm";
+	private static readonly string[] musicPrefixes = { "bgm", "ending" };
 
 	// Volume last given to the audio controller; below 0 until the first sound.
 	private float appliedVolume = -1f;
@@ -32,7 +32,7 @@ public class SoundManager : Singleton<SoundManager>
 
 		ApplyVolume(Singleton<SaveData>.Instance.soundValue);
 
-		if (_sound.StartsWith(musicPrefix, StringComparison.Ordinal))
+		if (Array.Exists(musicPrefixes, p => _sound.StartsWith(p, StringComparison.Ordinal)))
 		{
 			AudioController.PlayMusic(_sound);
 		}

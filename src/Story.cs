@@ -504,9 +504,12 @@ public class Story : BCScene {
 					// e.g. a day-6 weekend date → day 7.
 					_nextDay = 0;
 					break;
-				case StoryType.EPILOGUE:
 				case StoryType.TESTPROLOGUE:
-				case StoryType.TEST:				
+				case StoryType.TEST:
+					// An exam's StoryData.day holds its seq (Test.cs, Wait.cs), so the saved day stays.
+					_nextDay = Singleton<SaveData>.Instance.day;
+					break;
+				case StoryType.EPILOGUE:
 				case StoryType.PREVIEW:
 				case StoryType.COMMON:
 				case StoryType.SIDESTORY:

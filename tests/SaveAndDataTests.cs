@@ -14,6 +14,8 @@ public class SaveAndDataTests : GameFixture
 		save.money = 1234;
 		save.day = 5;
 		save.meetStory.add("g1_PROLOGUE_0_NONE_NONE");
+		save.userName.setClass(new UserNameData("김", "하나"));
+		save.soundValue = 0.35f;
 
 		Restart();
 		SaveData again = Singleton<SaveData>.Instance;
@@ -22,10 +24,13 @@ public class SaveAndDataTests : GameFixture
 		Assert.Equal(1234, again.money);
 		Assert.Equal(5, again.day);
 		Assert.True(again.meetStory.hasItem("g1_PROLOGUE_0_NONE_NONE"));
+		Assert.Equal("하나", again.userName.getClass().secondName);
+		Assert.Equal(0.35f, again.soundValue);
 
 		string prefs = File.ReadAllText(Path.Combine(dataDir, "prefs.txt"));
 		Assert.DoesNotContain("key_money", prefs);
 		Assert.DoesNotContain("1234", prefs);
+		Assert.DoesNotContain("하나", prefs);
 	}
 
 	[Fact]

@@ -288,7 +288,7 @@ namespace SaveDataType
 			}
 			else
 			{
-				_data = _defaultValue;
+				_data = new List<T>(_defaultValue);
 			}
 			
 		}
@@ -296,7 +296,7 @@ namespace SaveDataType
 		
 		public void delete()
 		{
-			_data = _defaultValue;
+			_data = new List<T>(_defaultValue);
 			MD5Prefs.mDeleteKey(_key);
 		}
 		
@@ -385,7 +385,7 @@ namespace SaveDataType
 			}
 			else
 			{
-				_data = _defaultValue;
+				_data = new Dictionary<K, V>(_defaultValue);
 			}
 			
 		}
@@ -393,7 +393,7 @@ namespace SaveDataType
 		
 		public void delete()
 		{
-			_data = _defaultValue;
+			_data = new Dictionary<K, V>(_defaultValue);
 			MD5Prefs.mDeleteKey(_key);
 		}
 		

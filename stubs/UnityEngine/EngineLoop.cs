@@ -66,11 +66,15 @@ namespace UnityEngine {
 			return mb.onState && !mb.dying && !mb.destroyed;
 		}
 
-		// Runs frames of `step` seconds until `seconds` of game time have passed.
+		// Runs frames of `step` seconds until `seconds` of game time have passed. While an asset-bundle download is
+		// open, a frame waits for it up to `step` of real time, so the download moves on with the game clock.
 		public static void Run(float seconds, float step = 0.05f) {
 			if (step <= 0) throw new ArgumentException("step must be positive");
 			double end = clock + seconds;
-			while (clock + 1e-6 < end) Tick(step);
+			while (clock + 1e-6 < end) {
+				WWW.AwaitDownloads(step);
+				Tick(step);
+			}
 		}
 
 		// Destroys every object and clears the loop (for tests).

@@ -31,6 +31,8 @@ namespace UnityEngine {
 		public HashSet<string> own = new HashSet<string>();
 		// Handlers wired on the object a field gets, one per element (one for a plain field).
 		public Dictionary<string, SceneHandler[]> handlers = new Dictionary<string, SceneHandler[]>();
+		// Array fields whose elements sit under the scene's component of that type (the cards of a wrap content).
+		public Dictionary<string, Type> parents = new Dictionary<string, Type>();
 	}
 
 	// A handler the inspector wires: the owner's method (with fixed arguments) goes into the list field
@@ -170,6 +172,7 @@ namespace UnityEngine {
 					}
 					IList items = NewCollection(ft, et, n);
 					Lookup(table.elementValues, c, f, out Dictionary<string, object>[] values);
+					Component under = Lookup(table.parents, c, f, out Type pt) ? scope.FindComponent(pt, true) : null;
 					if (refs) {
 						for (int i = 0; i < n; i++) {
 							Type each = perElement ? types[i] : tableType;
@@ -180,6 +183,7 @@ namespace UnityEngine {
 							if (made is GameObject g && starts) g.selfActive = true;
 							Component carried = made as Component ?? (made is GameObject go && go.components.Count > 1 ? go.components[1] : null);
 							if (carried != null) SetOwn(carried, values, i);
+							if (under != null && made is Component mc) mc.transform.SetParentInternal(under.transform, false);
 							items[i] = made;
 							AddHandler(c, f, made, i);
 						}

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 namespace UnityEngine {
 	public class WWW : IDisposable {
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static int downloads;   // bundle downloads (LoadFromCacheOrDownload) not done yet
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		volatile float fraction;
@@ -30,8 +31,14 @@ namespace UnityEngine {
 				fraction = 1;
 				done = true;
 			} else {
+				if (cacheFile != null) Interlocked.Increment(ref downloads);
 				_ = Fetch(cacheFile);
 			}
+		}
+
+		// Waits until no bundle download is open, at most `seconds` of real time.
+		internal static void AwaitDownloads(float seconds) {
+			if (Volatile.Read(ref downloads) > 0) SpinWait.SpinUntil(() => Volatile.Read(ref downloads) == 0, (int)(seconds * 1000));
 		}
 
 		public bool isDone {
@@ -98,6 +105,7 @@ namespace UnityEngine {
 			} finally {
 				fraction = 1;
 				done = true;
+				if (cacheFile != null) Interlocked.Decrement(ref downloads);
 			}
 		}
 
