@@ -197,6 +197,9 @@ namespace Player {
 			// The top bar's gems, while the scene shows its data group (uiObjs[1]).
 			var bar = (TopbarManager)UnityEngine.Object.FindObjectOfType(typeof(TopbarManager));
 			if (bar != null && bar.uiObjs.Length > 1 && bar.uiObjs[1].activeInHierarchy) Console.Out.WriteLine(PathOf(bar.labelGem.gameObject) + ": " + bar.labelGem.text);
+			// The ad banner's object (BannerManager.bannerObj), shown or hidden per scene and per event.
+			var banner = (BannerManager)UnityEngine.Object.FindObjectOfType(typeof(BannerManager));
+			if (banner != null && banner.bannerObj != null) Console.Out.WriteLine("banner: " + (banner.bannerObj.activeSelf ? "shown" : "hidden"));
 		}
 
 		// Active labels (one line each: a line break shows as \n), buttons and shown images under root, leaving out the subtrees in

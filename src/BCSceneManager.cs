@@ -5,8 +5,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the game's scenes as a stack on top of the Base scene. Each scene is loaded additively
-/// by name and found as the root object of that name; a covered scene is deactivated, a popped
-/// one destroyed. The scene that ends up on top gets StartWithData with the data of the call.
+/// by name and found as the root object of that name. Only the top scene is loaded: a covered one
+/// is unloaded and keeps its name on the stack, and is loaded anew when it is on top again (its
+/// setup runs once per load). The scene that ends up on top gets StartWithData with the data of
+/// the call.
 /// </summary>
 public class BCSceneManager : MonoBehaviour
 {
@@ -96,7 +98,7 @@ public class BCSceneManager : MonoBehaviour
 			case ACTION.ACTION_PUSH:
 				if (sceneStack.Count > 0)
 				{
-					SetActiveScene(sceneStack[sceneStack.Count - 1], false);
+					UnloadScene(sceneStack[sceneStack.Count - 1]);
 				}
 				LoadScene(_target);
 				break;
@@ -117,14 +119,17 @@ public class BCSceneManager : MonoBehaviour
 		}
 
 		SceneInfo _current = CurrentScene();
+		if (_current.scene == null && _current.name != null)
+		{
+			SceneManager.LoadScene(_current.name, LoadSceneMode.Additive);
+			_current.scene = GameObject.Find(_current.name);
+		}
 		if (_current.scene == null)
 		{
 			Debug.LogError(string.Format("BCSceneManager : scene {0} could not be loaded", _target));
 			return;
 		}
 
-		// A covered scene comes back active before it gets its data.
-		SetActiveScene(_current, true);
 		BCScene _scene = _current.scene.GetComponent<BCScene>();
 		if (_scene != null)
 		{
@@ -202,32 +207,16 @@ public class BCSceneManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the scene additively and puts its root on top. Roots of the same name still on the
-	/// stack are renamed meanwhile, so the lookup by name returns the new root.
+	/// Loads the scene additively and puts its root on top.
 	/// </summary>
 	private void LoadScene(string _sceneName)
 	{
-		List<SceneInfo> _sameName = sceneStack.FindAll(x => x.name == _sceneName && x.scene != null);
-		for (int i = 0; i < _sameName.Count; i++)
-		{
-			_sameName[i].scene.name = _sceneName + "_covered";
-		}
-
 		SceneManager.LoadScene(_sceneName, LoadSceneMode.Additive);
-		GameObject _root = GameObject.Find(_sceneName);
-
-		for (int i = 0; i < _sameName.Count; i++)
-		{
-			_sameName[i].scene.name = _sceneName;
-		}
-
-		sceneStack.Add(new SceneInfo(_sceneName, _root));
+		sceneStack.Add(new SceneInfo(_sceneName, GameObject.Find(_sceneName)));
 	}
 
 	/// <summary>
-	/// Unloads the top scene: its popups are closed without answers, the root is deactivated at
-	/// once (OnDisable runs now) and destroyed. It is renamed first because the destruction
-	/// happens at the end of the frame and a reload of the same name must not find it.
+	/// Unloads the top scene and takes it off the stack.
 	/// </summary>
 	private void RemoveTopScene()
 	{
@@ -236,29 +225,31 @@ public class BCSceneManager : MonoBehaviour
 			return;
 		}
 
-		SceneInfo _top = sceneStack[sceneStack.Count - 1];
+		UnloadScene(sceneStack[sceneStack.Count - 1]);
 		sceneStack.RemoveAt(sceneStack.Count - 1);
-		if (_top.scene == null)
+	}
+
+	/// <summary>
+	/// Its popups are closed without answers, the root is deactivated at once (OnDisable runs
+	/// now) and destroyed. It is renamed first because the destruction happens at the end of the
+	/// frame and a reload of the same name must not find it.
+	/// </summary>
+	private void UnloadScene(SceneInfo _info)
+	{
+		if (_info.scene == null)
 		{
 			return;
 		}
 
-		BCScene _scene = _top.scene.GetComponent<BCScene>();
+		BCScene _scene = _info.scene.GetComponent<BCScene>();
 		if (_scene != null)
 		{
 			_scene.CloseAllLayers();
 		}
-		SetActiveScene(_top, false);
-		_top.scene.name = _top.name + "_unloaded";
-		Destroy(_top.scene);
-	}
-
-	private void SetActiveScene(SceneInfo _info, bool _isActive)
-	{
-		if (_info.scene != null && _info.scene.activeSelf != _isActive)
-		{
-			_info.scene.SetActive(_isActive);
-		}
+		_info.scene.SetActive(false);
+		_info.scene.name = _info.name + "_unloaded";
+		Destroy(_info.scene);
+		_info.scene = null;
 	}
 
 	private string StackToString()

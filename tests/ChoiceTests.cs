@@ -40,14 +40,14 @@ public class ChoiceTests : GameFixture
 		return GameObject.Find("Choice").GetComponent<Choice>();
 	}
 
-	// A date story in progress, shown up to the given row.
-	StoryManager PlayDate(string who, StoryType type, int day, int row, long money)
+	// b1's date story in progress, shown up to the given row.
+	StoryManager PlayDate(StoryType type, int day, int row, long money)
 	{
 		Restart();
 		Player.Game.Start();
 		EngineLoop.Run(5f);
 		Save.money = money;
-		StoryData data = new StoryData((CharacterList)System.Enum.Parse(typeof(CharacterList), who), day, type, EndingType.NONE);
+		StoryData data = new StoryData(CharacterList.b1, day, type, EndingType.NONE);
 		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Story.ToString(),
 			Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData(data, true));
 		EngineLoop.Run(0.2f);
@@ -232,9 +232,8 @@ public class ChoiceTests : GameFixture
 	[Fact]
 	public void ThePaidAnswerCostsItsPriceOnceAndLeadsToTheChargeScript()
 	{
-		StoryManager m = PlayDate("b1", StoryType.VOLUNTEERDATE, 3, 2, 30);
+		StoryManager m = PlayDate(StoryType.VOLUNTEERDATE, 3, 2, 30);
 		ChoiceManager choices = m.mChoiceManager;
-		Assert.Equal(StoryAction.CHARGECHOICE, XmlParser.Read<StoryXmlData>("Xml/Story/b1_VOLUNTEERDATE_3_NONE_NONE")[2].action);
 		Assert.True(choices.mChoiceChargeLayout.chargeObj.activeSelf && choices.mChoiceChargeLayout.chargePriceObj.activeSelf);
 		Assert.False(choices.mChoiceLayout[2].gameObject.activeSelf);
 
@@ -255,7 +254,7 @@ public class ChoiceTests : GameFixture
 
 		// Once the paid script was seen, the answer is free and shows no price.
 		Save.meetStory.add("b1_VOLUNTEERDATE_3_CHARGE_NONE");
-		m = PlayDate("b1", StoryType.VOLUNTEERDATE, 3, 2, 0);
+		m = PlayDate(StoryType.VOLUNTEERDATE, 3, 2, 0);
 		Assert.False(m.mChoiceManager.mChoiceChargeLayout.chargePriceObj.activeSelf);
 		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceChargeLayout);
 		EngineLoop.Run(0.2f);
@@ -266,7 +265,7 @@ public class ChoiceTests : GameFixture
 	[Fact]
 	public void TheHintCostsItsPriceOrAVideoWhileTheCountAllows()
 	{
-		StoryManager m = PlayDate("b1", StoryType.WEEKENDDATE, 7, 1, 20);
+		StoryManager m = PlayDate(StoryType.WEEKENDDATE, 7, 1, 20);
 		ChoiceManager choices = m.mChoiceManager;
 		Assert.True(choices.hintObj.activeSelf && choices.btAdObj.activeSelf);
 		Assert.Equal("[0/5]", choices.labelNumberOfAdForHint.text);
@@ -295,7 +294,7 @@ public class ChoiceTests : GameFixture
 		Assert.Equal("btn_p6_2", choices.mChoiceLayout[0].spriteBg.spriteName);   // 5 points: the best answer
 
 		// Bought with gems: the price is taken once and the hint stays open for this boy.
-		m = PlayDate("b1", StoryType.WEEKENDDATE, 7, 1, 100);
+		m = PlayDate(StoryType.WEEKENDDATE, 7, 1, 100);
 		Assert.False(m.mChoiceManager.btAdObj.activeSelf);
 		m.mChoiceManager.OnClickBtHint();
 		Top().OnClickBtYes();

@@ -124,6 +124,10 @@ public class ClubTests : GameFixture
 		Assert.True(Save.dicCharacterData[CharacterList.b1].inventory.hasItem("b1_SIDESTORY_2"));
 		Assert.Single(club.mRealControlManager.parentRealItem.GetComponentsInChildren<ClubRealItemManager>());
 
+		EngineLoop.Run(0.2f);   // the new side story's tab is chosen; the player goes back to the closet
+		club.mClubCabinetManager.ControlClubTab(ClubTabType.CLOSET);
+		Assert.False(club.mClubCabinetManager.btTabs[(int)ClubTabType.SIDESTORY].value);
+
 		ClubSideStoryItemManager second = club.GetComponentsInChildren<ClubSideStoryItemManager>()[1];
 		second.OnClickButton();
 		EngineLoop.Run(0.5f);
@@ -134,8 +138,9 @@ public class ClubTests : GameFixture
 		}
 
 		Assert.Equal("Club", BCSceneManager.Instance.CurrentScene().name);
-		Assert.Same(club, GameObject.Find("Club").GetComponent<Club>());
+		club = GameObject.Find("Club").GetComponent<Club>();
 		Assert.True(club.mClubCabinetManager.btTabs[(int)ClubTabType.SIDESTORY].value);
+		Assert.Single(club.GetComponentsInChildren<ClubRealItemManager>());
 		Assert.Equal(70, Save.money);
 	}
 

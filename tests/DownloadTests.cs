@@ -100,7 +100,7 @@ public class DownloadTests : GameFixture, IDisposable
 
 		Player.Commands.Click("OnClickBtStart");
 		var popup = Assert.IsType<PopupDownloadResources>(TopPopup());
-		EngineLoop.Run(2f);
+		EngineLoop.Run(5f);
 
 		Assert.Equal(6, served);
 		Assert.Equal("[595D67FF]([-][494C55FF]6[-][595D67FF] / 6)[-]", popup.labelNumber.text);

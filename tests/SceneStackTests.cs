@@ -24,7 +24,7 @@ public class SceneStackTests : GameFixture
 		Assert.Equal("Wait", m.PreScene().name);
 		Assert.True(m.IsContainsScene("Wait"));
 		Assert.False(m.IsContainsScene("Permission"));
-		Assert.False(m.sceneStack[1].scene.activeSelf);
+		Assert.Null(GameObject.Find("Wait"));
 
 		// Story.cs: back to Wait when it is on the stack, else a replace.
 		m.Action(BCSceneManager.ACTION.ACTION_POPFORNAME, SceneList.Wait.ToString());
