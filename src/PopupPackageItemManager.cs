@@ -197,6 +197,8 @@ public class PopupPackageItemManager : MonoBehaviour
         if (_data.id == mData.id)
         {
             SetState();
+            if (EventInappOfPackageItem != null)
+                EventInappOfPackageItem(_data);
         }
     }
 }
