@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -8,7 +9,7 @@ using System.Collections.Generic;
 /// by name and found as the root object of that name. Only the top scene is loaded: a covered one
 /// is unloaded and keeps its name on the stack, and is loaded anew when it is on top again (its
 /// setup runs once per load). The scene that ends up on top gets StartWithData with the data of
-/// the call.
+/// the call once its objects have started.
 /// </summary>
 public class BCSceneManager : MonoBehaviour
 {
@@ -128,6 +129,22 @@ public class BCSceneManager : MonoBehaviour
 		{
 			Debug.LogError(string.Format("BCSceneManager : scene {0} could not be loaded", _target));
 			return;
+		}
+
+		StartCoroutine(DeliverData(_current, _datas));
+	}
+
+	/// <summary>
+	/// The loaded scene gets its data on the next frame, after its objects' Start, so the setup
+	/// done with the data is not undone by their Start. A scene that is no longer on top by then
+	/// gets nothing.
+	/// </summary>
+	private IEnumerator DeliverData(SceneInfo _current, Dictionary<string, object> _datas)
+	{
+		yield return null;
+		if (CurrentScene() != _current || _current.scene == null)
+		{
+			yield break;
 		}
 
 		BCScene _scene = _current.scene.GetComponent<BCScene>();

@@ -69,7 +69,7 @@ public class WaitTests : GameFixture
 
 		wait.OnClickBtMission();
 		EngineLoop.Run(0.1f);
-		Player.Commands.Run("click OnClickBtGet");   // the TOP row
+		Player.Commands.Run("click OnClickBtGet");   // the TOP row, twice: paid once
 		Player.Commands.Run("click OnClickBtGet");
 		Player.Commands.Run("click OnClickBtGet 5");   // the FREECHARGE row
 		Assert.Equal(money + 5 + 2, Save.money);
