@@ -219,6 +219,7 @@ namespace Player {
 		static void Album(SceneTable t) {
 			t.arrayLengths["AlbumTabManager.btTabs"] = 5;
 			t.elementValues["AlbumTabManager.btTabs"] = Each("group", 1, 1, 1, 1, 1);
+			t.elementValues["AlbumTabManager.btTabs"][0]["startsActive"] = true;   // the first boy's tab is on
 			t.handlers["AlbumTabManager.btTabs"] = new SceneHandler[5];
 			for (int i = 0; i < 5; i++) t.handlers["AlbumTabManager.btTabs"][i] = new SceneHandler("onChange", "OnChangeTap", Suitors[i], true);
 			t.children["AlbumTabManager"] = Repeat(typeof(AlbumTabLayout), 5);

@@ -80,8 +80,8 @@ public class Base : MonoBehaviour
 	#region 보상 비디오
 	/// <summary>
 	/// The video was started for CommonFieldManager.videoType: CHARGE pays rewardVideo up to the
-	/// daily maximum, ATTEND pays the attendance reward once more. HINT is counted by ChoiceManager,
-	/// which listens to the ad manager itself.
+	/// daily maximum and counts the daily free-charge mission, ATTEND pays the attendance reward
+	/// once more. HINT is counted by ChoiceManager, which listens to the ad manager itself.
 	/// </summary>
 	private void OnVideoAdFinished()
 	{
@@ -121,6 +121,8 @@ public class Base : MonoBehaviour
 		_save.numberOfChargeVideo = _save.numberOfChargeVideo + 1;
 		_save.lastTimeOfVideoAdCharge = _now;
 		PayReward(Singleton<CommonFieldManager>.Instance.rewardVideo);
+		// 오늘의 무료 충전 미션
+		_save.SetDicNumberOfMission(MissionType.FREECHARGE);
 	}
 	#endregion
 

@@ -66,6 +66,7 @@ public class GemsTests : GameFixture
 			Player.Commands.Click("OnClickBtBuy", "4");
 			EngineLoop.Run(1f);
 			if (i == 1) Assert.Equal("(1/5)", card.labelNumber.text);
+			if (i == 1) Assert.Equal(1, Save.GetDicNumberOfMission(MissionType.FREECHARGE));
 		}
 		Assert.Equal(5 * reward, Save.money);
 		Assert.Equal("(5/5)", card.labelNumber.text);

@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UIToggle: keeps its value; a change runs its onChange handlers with
 // UIToggle.current set to it. Toggles of one group (group != 0) are exclusive: turning one on turns
-// the others off first (each raising its own change).
+// the others off first (each raising its own change). One that startsActive is turned on in its first frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +9,7 @@ public class UIToggle : MonoBehaviour {
 	static readonly List<UIToggle> active = new List<UIToggle>();
 
 	public int group;
+	public bool startsActive;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool mValue;
 
@@ -31,5 +32,12 @@ public class UIToggle : MonoBehaviour {
 	}
 
 	protected virtual void OnEnable() { active.Add(this); }
+	bool mStarting = true;
+
+	// startsActive turns it on in its first frame, once every object of the scene has started.
+	void Update() {
+		if (mStarting && startsActive) value = true;
+		mStarting = false;
+	}
 	protected virtual void OnDisable() { active.Remove(this); }
 }
