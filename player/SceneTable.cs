@@ -128,6 +128,7 @@ namespace Player {
 			t.arrayLengths["PopupPackage.mPopupPackageItemManagers"] = 4;   // one per PackageItemData row
 			t.arrayLengths["PopupPackageItemManager.labelRewardGem"] = 2;   // rewardGem "a%b"
 			t.arrayLengths["PopupPackageItemManager.btPriceObjs"] = 2;   // NBUY, BUY
+			t.under["PopupPackageItemManager.labelBtBlock"] = "btPriceObjs_1";   // the bought/blocked button's text
 			Active(t, "PopupPackage.btCancelObj");
 			t.children["PopupLike"] = Repeat(typeof(ValueBoyManager), 5);
 			t.elementValues["PopupLike"] = Each("mWho", Suitors);
@@ -183,6 +184,18 @@ namespace Player {
 			t.handlers["PrologueTextManager.tweenAlpha"] = new[] { new SceneHandler("onFinished", "OnFinishTweenAlpha") };
 			t.handlers["StoryCoverManager.ani"] = new[] { new SceneHandler("clipEnd", "InActiveCoverObj") };
 			t.components["IllusteCutManager.shareObj"] = typeof(UIButton);   // the last cut's share button, shown by look
+			// What the code shows and hides: the cuts open themselves; the answers, the cover and the prologue
+			// page sit inside the objects their managers turn on.
+			t.inactive.UnionWith(new[] { "ItemCutManager", "MiniCutManager", "IllusteCutManager", "PrologueIllustCutManager" });
+			t.under["ChoiceManager.mChoiceLayout"] = "choiceButtonsObj";
+			t.under["ChoiceManager.mChoiceChargeLayout"] = "choiceButtonsObj";
+			foreach (string f in new[] { "labelMent", "btChoice", "charImg", "chargePriceObj" })
+				t.under["ChoiceChargeLayout." + f] = "chargeObj";   // the paid answer shows on CHARGECHOICE rows only
+			t.under["ChoiceChargeLayout.labelChargePrice"] = "chargePriceObj";
+			foreach (string f in new[] { "spriteBg", "labelTitle", "labelSubTitle", "characterParentObj", "mCharacterManager", "labelSideTitle" })
+				t.under["StoryCoverManager." + f] = "dataObj";
+			t.under["PrologueTextManager.LabelprologueText"] = "dataObj";
+			t.under["PrologueTextManager.btNext"] = "dataObj";
 		}
 
 		// Club: the club popups, the cabinet (closet rows, item grids per ClubItemType, tabs per ClubTabType),

@@ -33,6 +33,11 @@ namespace UnityEngine {
 		public Dictionary<string, SceneHandler[]> handlers = new Dictionary<string, SceneHandler[]>();
 		// Array fields whose elements sit under the scene's component of that type (the cards of a wrap content).
 		public Dictionary<string, Type> parents = new Dictionary<string, Type>();
+		// Fields whose new child sits under another object of the owner, by name (a label inside the button
+		// that shows it).
+		public Dictionary<string, string> under = new Dictionary<string, string>();
+		// Components whose new object starts inactive (shown by their own code), by "Type.field" or by type name.
+		public HashSet<string> inactive = new HashSet<string>();
 	}
 
 	// A handler the inspector wires: the owner's method (with fixed arguments) goes into the list field
@@ -64,6 +69,7 @@ namespace UnityEngine {
 				Component c = sceneComponent == null ? null : root.AddComponent(sceneComponent);
 				if (c != null) b.queue.Enqueue((c, root, 0));
 				b.Run();
+				b.Move();
 			} finally {
 				EngineLoop.suspend--;
 			}
@@ -129,6 +135,26 @@ namespace UnityEngine {
 				}
 			}
 
+			// Moved once the whole tree is made: the object it goes under may come from a later field.
+			readonly List<(GameObject g, Component owner, string name)> moves = new List<(GameObject, Component, string)>();
+
+			void PutUnder(Component owner, FieldInfo f, GameObject g) {
+				if (g != null && g.transform.parent == owner.transform && Lookup(table.under, owner, f, out string name)) moves.Add((g, owner, name));
+			}
+
+			internal void Move() {
+				foreach (var (g, owner, name) in moves) {
+					Transform t = Named(owner, name);
+					if (t != null) g.transform.SetParentInternal(t, false);
+				}
+			}
+
+			static Transform Named(Component owner, string name) {
+				foreach (Transform t in owner.GetComponentsInChildren<Transform>(true))
+					if (t.name == name) return t;
+				return null;
+			}
+
 			static void Call(Component owner, string method, object[] args) {
 				MethodInfo m = owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 				if (m == null) Debug.LogError("SceneFile: no method " + method + " on " + owner.GetType().Name);
@@ -155,11 +181,14 @@ namespace UnityEngine {
 				if (ft == typeof(GameObject)) {
 					GameObject g = MakeObject(c, f.Name, tableType, prefab, scope, depth);
 					if (g != null && starts) g.selfActive = true;
+					PutUnder(c, f, g);
 					f.SetValue(c, g);
 					AddHandler(c, f, g, 0);
 				} else if (typeof(Component).IsAssignableFrom(ft)) {
 					Component made = MakeComponent(c, f.Name, ft, tableType, scope, depth, !Lookup(table.own, c, f));
 					f.SetValue(c, made);
+					if (made != null) PutUnder(c, f, made.gameObject);
+					if (made != null && made.name == f.Name && (Lookup(table.inactive, c, f) || table.inactive.Contains(made.GetType().Name))) made.gameObject.selfActive = false;
 					AddHandler(c, f, made, 0);
 				} else if (ft.IsArray || IsList(ft)) {
 					Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
@@ -173,6 +202,7 @@ namespace UnityEngine {
 					IList items = NewCollection(ft, et, n);
 					Lookup(table.elementValues, c, f, out Dictionary<string, object>[] values);
 					Component under = Lookup(table.parents, c, f, out Type pt) ? scope.FindComponent(pt, true) : null;
+
 					if (refs) {
 						for (int i = 0; i < n; i++) {
 							Type each = perElement ? types[i] : tableType;
@@ -184,6 +214,7 @@ namespace UnityEngine {
 							Component carried = made as Component ?? (made is GameObject go && go.components.Count > 1 ? go.components[1] : null);
 							if (carried != null) SetOwn(carried, values, i);
 							if (under != null && made is Component mc) mc.transform.SetParentInternal(under.transform, false);
+							if (made != null) PutUnder(c, f, made as GameObject ?? ((Component)made).gameObject);
 							items[i] = made;
 							AddHandler(c, f, made, i);
 						}
