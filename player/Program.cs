@@ -134,14 +134,14 @@ namespace Player {
 		}
 
 		// The typed argument converted to each parameter's type (comma separated for several); missing ones are
-		// the type's default.
+		// the type's default, or empty text, as an emptied input gives.
 		static object[] Arguments(MethodInfo method, string arg, GameObject scope) {
 			ParameterInfo[] ps = method.GetParameters();
 			string[] parts = arg == null ? new string[0] : (ps.Length > 1 ? arg.Split(',') : new[] { arg });
 			var values = new object[ps.Length];
 			for (int i = 0; i < ps.Length; i++) {
 				Type t = ps[i].ParameterType;
-				values[i] = i < parts.Length ? Convert(parts[i], t, scope) : (t.IsValueType ? Activator.CreateInstance(t) : null);
+				values[i] = i < parts.Length ? Convert(parts[i], t, scope) : t == typeof(string) ? "" : (t.IsValueType ? Activator.CreateInstance(t) : null);
 			}
 			return values;
 		}
