@@ -1,52 +1,20 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The album (lock state, the illustration share), the endings and the exam, driven from Main with the
-/// shipped scripts. Main loads the bundles from a small CDN on a free loopback port (stubs/Server/bundles).
+/// shipped scripts. Main loads the bundles from the tests' CDN (TestCdn).
 /// </summary>
 public class AlbumAndEndingTests : GameFixture, IDisposable
 {
-	readonly string hostMapBefore = Environment.GetEnvironmentVariable("GAME_HOST_MAP");
-	readonly HttpListener cdn = new HttpListener();
-
-	public AlbumAndEndingTests()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		Environment.SetEnvironmentVariable("GAME_HOST_MAP", "cdn.example=127.0.0.1:" + port);
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs/Server/bundles"))) dir = Path.GetDirectoryName(dir);
-		dir = Path.Combine(dir, "stubs/Server/bundles");
-		cdn.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		cdn.Start();
-		HttpListener l = cdn;
-		Task.Run(() => {
-			while (l.IsListening) {
-				HttpListenerContext ctx;
-				try { ctx = l.GetContext(); } catch (Exception) { return; }
-				string file = Path.Combine(dir, Path.GetFileName(ctx.Request.Url.AbsolutePath));
-				byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : null;
-				ctx.Response.StatusCode = body != null ? 200 : 404;
-				if (body != null) ctx.Response.OutputStream.Write(body, 0, body.Length);
-				ctx.Response.Close();
-			}
-		});
-	}
+	readonly TestCdn cdn = new TestCdn().Start();
 
 	public new void Dispose()
 	{
-		cdn.Stop();
-		Environment.SetEnvironmentVariable("GAME_HOST_MAP", hostMapBefore);
+		cdn.Dispose();
 		base.Dispose();
 	}
 

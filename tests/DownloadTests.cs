@@ -1,75 +1,18 @@
 using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text.RegularExpressions;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The resource download from Main: the CDN is a small server on a free loopback port serving
-/// stubs/Server/bundles, reached through GAME_HOST_MAP as the start script sets it.
+/// The resource download from Main, from the tests' CDN (TestCdn) or with it down.
 /// </summary>
 public class DownloadTests : GameFixture, IDisposable
 {
-	readonly string hostMapBefore = Environment.GetEnvironmentVariable("GAME_HOST_MAP");
-	HttpListener cdn;
-	int served;
-
-	public DownloadTests()
-	{
-		Environment.SetEnvironmentVariable("GAME_HOST_MAP", "cdn.example=127.0.0.1:" + FreePort());
-	}
+	readonly TestCdn cdn = new TestCdn();
 
 	public new void Dispose()
 	{
-		StopCdn();
-		Environment.SetEnvironmentVariable("GAME_HOST_MAP", hostMapBefore);
+		cdn.Dispose();
 		base.Dispose();
-	}
-
-	static int FreePort()
-	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		return port;
-	}
-
-	// Serves .../v<version>/Android/<file> from stubs/Server/bundles on the mapped port, as stubs/Server does.
-	void StartCdn()
-	{
-		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "stubs/Server/bundles"))) dir = Path.GetDirectoryName(dir);
-		dir = Path.Combine(dir, "stubs/Server/bundles");
-		string port = Environment.GetEnvironmentVariable("GAME_HOST_MAP").Split(':')[1];
-		cdn = new HttpListener();
-		cdn.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		cdn.Start();
-		HttpListener l = cdn;
-		Task.Run(() => {
-			while (l.IsListening) {
-				HttpListenerContext ctx;
-				try { ctx = l.GetContext(); } catch (Exception) { return; }
-				Match m = Regex.Match(ctx.Request.Url.AbsolutePath, @"/v\d+/Android/([^/]+)$");
-				string file = m.Success ? Path.Combine(dir, m.Groups[1].Value) : null;
-				byte[] body = file != null && File.Exists(file) ? File.ReadAllBytes(file) : null;
-				ctx.Response.StatusCode = body != null ? 200 : 404;
-				if (body != null) {
-					Interlocked.Increment(ref served);
-					ctx.Response.OutputStream.Write(body, 0, body.Length);
-				}
-				ctx.Response.Close();
-			}
-		});
-	}
-
-	void StopCdn()
-	{
-		if (cdn != null && cdn.IsListening) cdn.Stop();
 	}
 
 	static void StartAtMain()
@@ -94,7 +37,7 @@ public class DownloadTests : GameFixture, IDisposable
 	[Fact]
 	public void StartOnMainDownloadsTheSixBundlesWithTipsThenGoesOnToTheName()
 	{
-		StartCdn();
+		cdn.Start();
 		StartAtMain();
 		Assert.NotEqual(Save.resourceDownloadVersion_Last.data, Save.resourceDownlodeVersion.data);
 
@@ -102,7 +45,7 @@ public class DownloadTests : GameFixture, IDisposable
 		var popup = Assert.IsType<PopupDownloadResources>(TopPopup());
 		EngineLoop.Run(5f);
 
-		Assert.Equal(6, served);
+		Assert.Equal(6, cdn.Served);
 		Assert.Equal("[595D67FF]([-][494C55FF]6[-][595D67FF] / 6)[-]", popup.labelNumber.text);
 		Assert.Equal(Singleton<GetXmlData>.Instance.listDownloadMents[5].ment, popup.labelMent.text);
 		Assert.True(popup.btStartObj.activeSelf);
@@ -114,7 +57,7 @@ public class DownloadTests : GameFixture, IDisposable
 		Assert.IsType<PopupSetName>(TopPopup());
 
 		// A later start takes the bundles from the cache, with the CDN gone, and hands out their images.
-		StopCdn();
+		cdn.Stop();
 		Restart();
 		StartAtMain();
 		Player.Commands.Click("OnClickBtAlbum");
