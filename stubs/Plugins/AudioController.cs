@@ -21,13 +21,6 @@ public class AudioController : MonoBehaviour {
 		}
 	}
 
-	// Audio ids playing now, oldest first.
-	public static List<string> Playing() {
-		List<string> ids = new List<string>();
-		foreach (KeyValuePair<string, string> p in playing) ids.Add(p.Key);
-		return ids;
-	}
-
 	public static void SetGlobalVolume(float volume) {
 		globalVolume = volume < 0f ? 0f : (volume > 1f ? 1f : volume);
 		Debug.Log("[sound] volume " + V(globalVolume));

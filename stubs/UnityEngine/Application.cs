@@ -7,10 +7,6 @@ namespace UnityEngine {
 			Console.Out.WriteLine(message == null ? "Null" : message.ToString());
 		}
 
-		public static void LogWarning(object message) {
-			Console.Out.WriteLine("[warning] " + (message == null ? "Null" : message.ToString()));
-		}
-
 		public static void LogError(object message) {
 			Console.Out.WriteLine("[error] " + (message == null ? "Null" : message.ToString()));
 		}

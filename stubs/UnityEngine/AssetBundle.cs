@@ -31,10 +31,6 @@ namespace UnityEngine {
 			return Match(name) != null;
 		}
 
-		public string[] GetAllAssetNames() {
-			return destroyed ? new string[0] : names.ToArray();
-		}
-
 		// A blank placeholder of that type named `name`, or null when the bundle does not list it.
 		public Object LoadAsset(string name, Type type) {
 			if (Match(name) == null) return null;
@@ -42,18 +38,6 @@ namespace UnityEngine {
 			o = Resources.Placeholder(type ?? typeof(Object), name);
 			if (o != null) loaded[(name, type)] = o;
 			return o;
-		}
-
-		public T LoadAsset<T>(string name) where T : Object {
-			return LoadAsset(name, typeof(T)) as T;
-		}
-
-		// Frees the bundle; with true the assets loaded from it are destroyed too.
-		public void Unload(bool unloadAllLoadedObjects) {
-			if (unloadAllLoadedObjects)
-				foreach (Object o in loaded.Values) o.destroyed = true;
-			loaded.Clear();
-			destroyed = true;
 		}
 	}
 }

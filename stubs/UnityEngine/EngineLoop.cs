@@ -17,10 +17,6 @@ namespace UnityEngine {
 			get { return (float)clock; }
 		}
 
-		public static int frameCount {
-			get { return frame; }
-		}
-
 		internal static float deltaTime {
 			get { return delta; }
 		}
@@ -95,11 +91,6 @@ namespace UnityEngine {
 		// Sends OnApplicationQuit to every behaviour in the scene.
 		public static void Quit() {
 			foreach (MonoBehaviour mb in SceneBehaviours()) mb.Send("OnApplicationQuit");
-		}
-
-		// Sends OnApplicationPause(paused) to every behaviour in the scene.
-		public static void Pause(bool paused) {
-			foreach (MonoBehaviour mb in SceneBehaviours()) mb.Send("OnApplicationPause", paused);
 		}
 
 		static List<MonoBehaviour> SceneBehaviours() {

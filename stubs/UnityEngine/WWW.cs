@@ -54,10 +54,6 @@ namespace UnityEngine {
 			get { return done ? failure : null; }
 		}
 
-		public byte[] bytes {
-			get { return done && data != null ? data : new byte[0]; }
-		}
-
 		public string text {
 			get {
 				if (!done || data == null) return "";
@@ -137,10 +133,6 @@ namespace UnityEngine {
 	}
 
 	public static class Caching {
-		public static bool IsVersionCached(string url, int version) {
-			return File.Exists(PathOf(url, version));
-		}
-
 		internal static string PathOf(string url, int version) {
 			string hash = Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(url))).Substring(0, 12).ToLowerInvariant();
 			string tail = Regex.Replace(url.Substring(url.LastIndexOf('/') + 1), "[^A-Za-z0-9._-]", "_");
