@@ -229,7 +229,7 @@ public class Base : MonoBehaviour
 	}
 
 	#region 이벤트 발생
-	public static void RaiseFinishedVideo()
+	private static void RaiseFinishedVideo()
 	{
 		if (EventFinishedVideo != null)
 		{
@@ -261,7 +261,7 @@ public class Base : MonoBehaviour
 		}
 	}
 
-	public static void RaiseFinishGetRewardPackageItem(PackageItemData _data)
+	private static void RaiseFinishGetRewardPackageItem(PackageItemData _data)
 	{
 		if (EventFinishGetRewardPackageItem != null)
 		{
