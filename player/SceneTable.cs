@@ -28,8 +28,8 @@ namespace Player {
 			return t;
 		}
 
-		// Base: Base holds the intro, the scene manager, BaseSingleton (with the global popups), the top bar, the
-		// banner and touch managers (Base's own fields). The UI camera's shake sits there too.
+		// Base: Base holds the intro (its field); the scene manager, BaseSingleton (with the global popups), the top
+		// bar, the banner and touch managers and the UI camera's shake sit on its children.
 		static void BaseScene(SceneTable t) {
 			t.values["PopupManager_Base.currentScene"] = null;   // taken from the scene manager at each opening
 			Popup(t, "PopupManager_Base.popupToastPrefab", typeof(PopupToast), true);
