@@ -72,10 +72,7 @@ public class BCLayer_Ann : MonoBehaviour
 		}
 
 		// The next waiting popup shows once the answer has had its chance to open another one.
-		if (_scene != null)
-		{
-			_scene.ShowNextWaitLayer();
-		}
+		_scene.ShowNextWaitLayer();
 	}
 
 	/// <summary>
