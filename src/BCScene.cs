@@ -106,7 +106,7 @@ public class BCScene : MonoBehaviour
 	/// </summary>
 	public virtual void EndScene()
 	{
-		if (BCSceneManager.Instance.CurrentScene().scene == gameObject && BCSceneManager.Instance.PreScene().scene != null)
+		if (BCSceneManager.Instance.CurrentScene().scene == gameObject && BCSceneManager.Instance.PreScene().name != null)
 		{
 			BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_POP);
 		}

@@ -26,6 +26,14 @@ public class SceneStackTests : GameFixture
 		Assert.False(m.IsContainsScene("Permission"));
 		Assert.Null(GameObject.Find("Wait"));
 
+		// The top bar's back leaves a pushed scene for the one below it.
+		Player.Commands.Click("OnClickBtBack");
+		EngineLoop.Run(0.5f);
+		Assert.Equal("Wait", Current());
+		Assert.True(GameObject.Find("Wait").activeSelf);
+		m.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Album.ToString());
+		EngineLoop.Run(0.5f);
+
 		// Story.cs: back to Wait when it is on the stack, else a replace.
 		m.Action(BCSceneManager.ACTION.ACTION_POPFORNAME, SceneList.Wait.ToString());
 		EngineLoop.Run(0.5f);
@@ -37,6 +45,9 @@ public class SceneStackTests : GameFixture
 		EngineLoop.Run(0.5f);
 		Assert.Equal("Main", Current());
 		Assert.Single(m.sceneStack);
+		Player.Commands.Click("OnClickBtBack");
+		EngineLoop.Run(0.5f);
+		Assert.Equal("Main", Current());
 
 		m.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.EndingChoice.ToString());
 		EngineLoop.Run(0.5f);
