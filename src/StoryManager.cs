@@ -75,9 +75,11 @@ public class StoryManager : MonoBehaviour {
 			_startIndex = 0;
 		}
 
-		// 이어보기 : 건너뛴 줄들의 마지막 배경과 음악을 되살린다
+		// 이어보기 : 건너뛴 줄들의 마지막 배경과 음악, 마지막으로 등장한 캐릭터와 그 표정을 되살린다
 		string _bgImg = null;
 		string _bgm = null;
+		StoryXmlData _appear = null;
+		FaceType _face = FaceType.COMMON;
 		for (int i = 0; i < _startIndex; i++) {
 			if (!string.IsNullOrEmpty(mListStoryData[i].bgImg)) {
 				_bgImg = mListStoryData[i].bgImg;
@@ -85,9 +87,19 @@ public class StoryManager : MonoBehaviour {
 			if (!string.IsNullOrEmpty(mListStoryData[i].bgm)) {
 				_bgm = mListStoryData[i].bgm;
 			}
+			if (mListStoryData[i].action == StoryAction.CH_APPEAR) {
+				_appear = mListStoryData[i];
+				_face = _appear.face;
+			} else if (_appear != null && mListStoryData[i].who == _appear.who) {
+				_face = mListStoryData[i].face;
+			}
 		}
 		SetBg(_bgImg);
 		PlaySound(_bgm);
+		if (_appear != null) {
+			mCharacterManager.StoryInit(_appear.who, _face);
+			mCharacterManager.AniPlay(_appear.action, _appear.position);
+		}
 
 		index = _startIndex - 1;
 		isEnd = false;
@@ -161,6 +173,8 @@ public class StoryManager : MonoBehaviour {
 			break;
 		case StoryAction.CHOICE:
 		case StoryAction.CHARGECHOICE:
+			// The close of the choice before hides the answers 2 s later; it must not hide these.
+			mChoiceManager.StopAllCoroutines();
 			mChoiceManager.SetValue(_data);
 			break;
 		case StoryAction.STORYCOVER:

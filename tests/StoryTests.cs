@@ -70,6 +70,11 @@ public class StoryTests : GameFixture, IDisposable
 		return Manager();
 	}
 
+	static string[] BodyAndFace(StoryManager m)
+	{
+		return new string[] { m.mCharacterManager.spritePats[1].sprite2D.name, m.mCharacterManager.spritePats[5].sprite2D.name };
+	}
+
 	// Goes on from the shown row as the player does: the part that holds the row moves on.
 	static void Advance(StoryManager m, StoryXmlData row, int answer = 0)
 	{
@@ -193,15 +198,43 @@ public class StoryTests : GameFixture, IDisposable
 	}
 
 	[Fact]
+	public void AChoiceRightAfterAnotherStaysShownUntilItIsAnswered()
+	{
+		StoryManager m = PlayStory(new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE), true);
+		Save.money = 100;
+		List<StoryXmlData> rows = Rows("b1_VOLUNTEERDATE_3_NONE_NONE");
+		int choice = rows.FindIndex(r => r.action == StoryAction.CHARGECHOICE);
+		for (int i = 0; i < choice; i++) {
+			Advance(m, rows[i]);
+		}
+		EngineLoop.Run(1f);
+		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceChargeLayout);
+		EngineLoop.Run(0.2f);
+		m.mStoryBoxManager.OnClickBtNext();
+
+		// The paid answer's close is still pending while the CHARGE script's choice opens.
+		EngineLoop.Run(3f);
+		List<StoryXmlData> charge = Rows("b1_VOLUNTEERDATE_3_CHARGE_NONE");
+		Assert.Equal(StoryAction.CHOICE, charge[1].action);
+		Assert.True(m.mChoiceManager.choiceButtonsObj.activeSelf);
+		Assert.Equal(charge[1].choice3, m.mChoiceManager.mChoiceLayout[2].labelMent.text);
+		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceLayout[2]);
+		EngineLoop.Run(0.2f);
+		Assert.Equal(charge[2].ment, m.mStoryBoxManager.labelMent.text);
+	}
+
+	[Fact]
 	public void AStoryLeftInTheMiddleResumesAtItsRowOnlyInProgressAndForTheSameStory()
 	{
 		StoryData prologue = new StoryData(CharacterList.g1, 0, StoryType.PROLOGUE, EndingType.NONE);
 		StoryManager m = PlayStory(prologue, true);
 		List<StoryXmlData> rows = Rows(Prologue);
-		int at = rows.FindIndex(r => r.action == StoryAction.CH_APPEAR) + 1;
+		int at = rows.FindIndex(r => r.action == StoryAction.CH_APPEAR) + 2;
 		for (int i = 0; i < at; i++) {
 			Advance(m, rows[i]);
 		}
+
+		string[] shown = BodyAndFace(m);
 
 		// A replay (not in progress) starts at the top and keeps the stored row.
 		Restart();
@@ -209,10 +242,13 @@ public class StoryTests : GameFixture, IDisposable
 		Assert.Equal(rows[0].name, m.mStoryCoverManager.labelTitle.text);
 		Assert.Equal(at, Save.storedData.getClass().index);
 
+		// A resumed story shows the character the skipped rows brought on, with the face they left him.
 		Restart();
 		m = PlayStory(prologue, true);
 		Assert.Equal(rows[at].ment, m.mStoryBoxManager.labelMent.text);
 		Assert.Equal(at, Save.storedData.getClass().index);
+		Assert.Equal(rows[at - 2].who, m.mCharacterManager._who);
+		Assert.Equal(shown, BodyAndFace(m));
 
 		Restart();
 		m = PlayStory(new StoryData(CharacterList.b1, 1, StoryType.EPISODE, EndingType.NONE), true);
@@ -227,7 +263,7 @@ public class StoryTests : GameFixture, IDisposable
 		EngineLoop.Run(0.2f);
 		PopupStoryTest popup = Assert.IsType<PopupStoryTest>(main.layers[main.layers.Count - 1]);
 		popup.OnChangeWho("b2");
-		popup.OnChangeStoryType("EPISODE");
+		popup.OnChangeStoryType("PREVIEW");
 		popup.OnChangeDay("1");
 		popup.OnClickBtYes();
 		EngineLoop.Run(0.2f);
