@@ -134,14 +134,15 @@ namespace Player {
 		}
 
 		// The typed argument converted to each parameter's type (comma separated for several); missing ones are
-		// the type's default, or empty text, as an emptied input gives.
+		// the type's default, or empty text (a string, an input's label), as an emptied input gives.
 		static object[] Arguments(MethodInfo method, string arg, GameObject scope) {
 			ParameterInfo[] ps = method.GetParameters();
 			string[] parts = arg == null ? new string[0] : (ps.Length > 1 ? arg.Split(',') : new[] { arg });
 			var values = new object[ps.Length];
 			for (int i = 0; i < ps.Length; i++) {
 				Type t = ps[i].ParameterType;
-				values[i] = i < parts.Length ? Convert(parts[i], t, scope) : t == typeof(string) ? "" : (t.IsValueType ? Activator.CreateInstance(t) : null);
+				string part = i < parts.Length ? parts[i] : t == typeof(string) || t == typeof(UILabel) ? "" : null;
+				values[i] = part != null ? Convert(part, t, scope) : (t.IsValueType ? Activator.CreateInstance(t) : null);
 			}
 			return values;
 		}
@@ -176,7 +177,7 @@ namespace Player {
 		}
 
 		// look: the scene and the stack, the open popups (top last), then every active label and button of the
-		// scene, of the popups and of the Base scene's overlays (toasts).
+		// scene, of the popups and of the Base scene's overlays (toasts), and last the handlers click reaches.
 		public static void Look() {
 			BCScene scene;
 			GameObject root = CurrentRoot(out scene);
@@ -200,6 +201,22 @@ namespace Player {
 			// The ad banner's object (BannerManager.bannerObj), shown or hidden per scene and per event.
 			var banner = (BannerManager)UnityEngine.Object.FindObjectOfType(typeof(BannerManager));
 			if (banner != null && banner.bannerObj != null) Console.Out.WriteLine("banner: " + (banner.bannerObj.activeSelf ? "shown" : "hidden"));
+			// Those of the top popup, else of the scene and the top bar.
+			var handlers = new List<string>();
+			BCLayer_Ann top = TopLayer(scene);
+			if (top != null) Handlers(top.gameObject, handlers);
+			else {
+				if (root != null) Handlers(root, handlers);
+				if (bar != null) Handlers(bar.gameObject, handlers);
+			}
+			Console.Out.WriteLine("handlers: " + string.Join(" ", handlers));
+		}
+
+		// Each name once: the public On... methods (the handlers a tap calls) of the active components under root.
+		static void Handlers(GameObject root, List<string> names) {
+			foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>(false))
+				foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+					if (m.Name.StartsWith("On") && !names.Contains(m.Name)) names.Add(m.Name);
 		}
 
 		// Active labels (one line each: a line break shows as \n), buttons and shown images under root, leaving out the subtrees in

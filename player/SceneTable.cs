@@ -38,6 +38,7 @@ namespace Player {
 			Popup(t, "PopupManager_Base.popupLeakGemObj", typeof(PopupLeakGem));
 			Popup(t, "PopupManager_Base.popupGetRewardObj", typeof(PopupGetReward));
 			Popup(t, "PopupManager_Base.popupBuyItemObj", typeof(PopupBuyItem));
+			t.under["PopupBuyItem.labelDescription"] = "DescriptionObj";   // shown only with a note
 			Popup(t, "PopupManager_Base.popupChargeObj", typeof(PopupChargeManager));
 			Popup(t, "PopupManager_Base.popupMissionObj", typeof(PopupMissionManager));
 			Popup(t, "PopupManager_Base.popupShargeLookObj", typeof(PopupShareLook));
@@ -72,8 +73,10 @@ namespace Player {
 				V("mchargeType", ChargeType.VIDEOAD), V("mchargeType", ChargeType.EVENT1),
 				V("mchargeType", ChargeType.EVENT2), V("mchargeType", ChargeType.EVENT3), V("mchargeType", ChargeType.EVENT4), V("mchargeType", ChargeType.EVENT5),
 				V("mFreeChargeType", FreeChargeType.FREE1), V("mFreeChargeType", FreeChargeType.FREE2), V("mFreeChargeType", FreeChargeType.FREE3), V("mFreeChargeType", FreeChargeType.FREE4) };
-			t.arrayLengths["PopupChargeEventLayout.buttonObjs"] = Count<ButtonState>();   // indexed by ButtonState
+			t.elementComponents["PopupChargeEventLayout.buttonObjs"] = new[] { null, typeof(UIButton), null };   // indexed by ButtonState; the done one shown by look
 			t.arrayLengths["PopupChargeVideoLayout.btObjs"] = 2;   // 0 can watch, 1 used up
+			t.under["PopupChargeEventLayout.btBuy"] = "buttonObjs_0";   // shown until the reward is taken
+			t.under["PopupChargeVideoLayout.btBuy"] = "btObjs_0";
 
 			// The mission popup: one row per MissionType (the daily free-charge one last).
 			t.children["PopupMissionManager"] = Repeat(typeof(PopupMissionLayout), 6);
@@ -94,6 +97,8 @@ namespace Player {
 		// suitors' profiles (resource book), one per suitor, scrolled with two arrow buttons.
 		static void MainScene(SceneTable t) {
 			Popup(t, "PopupManager_Main.popupSettingObj", typeof(PopupSetting));
+			t.under["PopupSetting.btGoogle"] = "btGoogleObj";   // hidden after a Google login
+			t.under["PopupSetting.labelBtText"] = "btGoogleObj";
 			Popup(t, "PopupManager_Main.popupCuponObj", typeof(PopupCupon));
 			Popup(t, "PopupManager_Main.popupSetNamePrefab", typeof(PopupSetName), true);
 			Popup(t, "PopupManager_Main.popupDownloadResourcesPrefab", typeof(PopupDownloadResources), true);
@@ -144,14 +149,14 @@ namespace Player {
 			t.prefabs.Add("LookChangeParticleManager.lookChangeParticlePrefab");
 		}
 
-		// Choice: the date buttons (one per ChoiceStateType), the suitor carousel: cards and markers (b1..b5), its
-		// wrap content and drag scroll.
+		// Choice: the date buttons (one per ChoiceStateType, a date's holding the preview button), the suitor
+		// carousel: cards and markers (b1..b5), its wrap content and drag scroll.
 		static void Choice(SceneTable t) {
 			Popup(t, "PopupManager_Choice.popupCheckClothes", typeof(PopupCheckChothes));
 			Popup(t, "PopupManager_Choice.popupIsGoDate", typeof(PopupIsGoDate));
 			Popup(t, "PopupManager_Choice.popupAfterDatePreview", typeof(PopupAfterDatePreview));
 			t.arrayLengths["Choice.btStoryObjs"] = Count<ChoiceStateType>();
-			t.elementComponents["Choice.btStoryObjs"] = Repeat(typeof(UIButton), Count<ChoiceStateType>());   // shown by look
+			t.elementComponents["Choice.btStoryObjs"] = new[] { typeof(UIButton), typeof(DateButton), typeof(DateButton) };   // shown by look
 			t.components["Choice.btSkipObj"] = typeof(UIButton);
 			t.parents["ChoiceItemManager.mChoiceItemLayout"] = typeof(ChoiceWrapContent);   // the wrap content's items
 			t.arrayLengths["ChoiceItemManager.mChoiceItemLayout"] = 5;
@@ -189,6 +194,11 @@ namespace Player {
 			t.inactive.UnionWith(new[] { "ItemCutManager", "MiniCutManager", "IllusteCutManager", "PrologueIllustCutManager" });
 			t.under["ChoiceManager.mChoiceLayout"] = "choiceButtonsObj";
 			t.under["ChoiceManager.mChoiceChargeLayout"] = "choiceButtonsObj";
+			t.components["ChoiceManager.hintObj"] = typeof(UIButton);   // the hint button (with the answers) and in it the ad button, shown by look
+			t.components["ChoiceManager.btAdObj"] = typeof(UIButton);
+			t.under["ChoiceManager.hintObj"] = "choiceButtonsObj";
+			t.under["ChoiceManager.btAdObj"] = "hintObj";
+			t.under["ChoiceManager.labelNumberOfAdForHint"] = "btAdObj";
 			foreach (string f in new[] { "labelMent", "btChoice", "charImg", "chargePriceObj" })
 				t.under["ChoiceChargeLayout." + f] = "chargeObj";   // the paid answer shows on CHARGECHOICE rows only
 			t.under["ChoiceChargeLayout.labelChargePrice"] = "chargePriceObj";
@@ -302,5 +312,10 @@ namespace Player {
 			for (int i = 0; i < values.Length; i++) each[i] = V(field, values[i]);
 			return each;
 		}
+	}
+
+	// Choice's date button (DATE, SPECIALDATE) holds the preview button (Choice.OnClickBtPreview).
+	public class DateButton : UIButton {
+		public UIButton btPreview;
 	}
 }

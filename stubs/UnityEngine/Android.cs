@@ -19,8 +19,8 @@ namespace UnityEngine {
 		public void Call(string methodName, params object[] args) {
 			Console.Out.WriteLine("[android] " + className.Substring(className.LastIndexOf('.') + 1) + "." + methodName +
 				"(" + string.Join(", ", args ?? new object[0]) + ")");
-			// The banner view loads an ad when it is created or started; the listener hears of it on the next frame.
-			if (className == BannerClass && listener != null && (methodName == "create" || methodName == "startBannerAd")) {
+			// The banner view loads an ad when it is started; the listener hears of it on the next frame.
+			if (className == BannerClass && listener != null && methodName == "startBannerAd") {
 				AndroidJavaProxy l = listener;
 				EngineLoop.Post(() => l.Invoke("AdLoadSuccess"));
 			}
