@@ -264,6 +264,8 @@ namespace Player {
 				typeof(BtEndingManager), typeof(BtEndingManager), typeof(BtEndingManager), typeof(BtEndingManager) };
 			t.elementValues["EndingChoice"] = new[] { null, V("mWho", CharacterList.g1), V("mWho", CharacterList.b1),
 				V("mWho", CharacterList.b2), V("mWho", CharacterList.b3), V("mWho", CharacterList.b4), V("mWho", CharacterList.b5) };
+			foreach (string f in new[] { "Image", "labelName", "labelMent" })
+				t.under["ResultManager." + f] = "DataObj";   // the panel shows only while a boy is selected
 		}
 
 		// Test: the two charm sliders (required, the heroine's), one result object per ResultType, the reward icon.

@@ -65,33 +65,39 @@ public class StoryManager : MonoBehaviour {
 			_startIndex = _stored.index;
 		}
 
-		StartScript(_startIndex);
+		StartScript(_startIndex, mStoryData.storyState == StoryState.CHARGE);
 	}
 
-	private void StartScript(int _startIndex)
+	private void StartScript(int _startIndex, bool _isResumedCharge = false)
 	{
 		mListStoryData = XmlParser.Read<StoryXmlData>(string.Format("Xml/Story/{0}", mStoryData.fileName));
 		if (_startIndex >= mListStoryData.Count) {
 			_startIndex = 0;
 		}
 
-		// 이어보기 : 건너뛴 줄들의 마지막 배경과 음악, 마지막으로 등장한 캐릭터와 그 표정을 되살린다
+		// 이어보기 : 건너뛴 줄들의 마지막 배경과 음악, 마지막으로 등장한 캐릭터와 그 표정을 되살린다.
+		// 유료(CHARGE) 스크립트는 일반 스크립트의 유료 선택지에서 이어지므로 그 앞 줄들도 건너뛴 줄이다.
+		List<StoryXmlData> _skipped = mListStoryData.GetRange(0, _startIndex);
+		if (_isResumedCharge) {
+			List<StoryXmlData> _plain = XmlParser.Read<StoryXmlData>(string.Format("Xml/Story/{0}", GetFileNameOfStoryState(mStoryData.fileName, StoryState.NONE)));
+			_skipped.InsertRange(0, _plain.GetRange(0, _plain.FindIndex(_data => _data.action == StoryAction.CHARGECHOICE) + 1));
+		}
 		string _bgImg = null;
 		string _bgm = null;
 		StoryXmlData _appear = null;
 		FaceType _face = FaceType.COMMON;
-		for (int i = 0; i < _startIndex; i++) {
-			if (!string.IsNullOrEmpty(mListStoryData[i].bgImg)) {
-				_bgImg = mListStoryData[i].bgImg;
+		foreach (StoryXmlData _row in _skipped) {
+			if (!string.IsNullOrEmpty(_row.bgImg)) {
+				_bgImg = _row.bgImg;
 			}
-			if (!string.IsNullOrEmpty(mListStoryData[i].bgm)) {
-				_bgm = mListStoryData[i].bgm;
+			if (!string.IsNullOrEmpty(_row.bgm)) {
+				_bgm = _row.bgm;
 			}
-			if (mListStoryData[i].action == StoryAction.CH_APPEAR) {
-				_appear = mListStoryData[i];
+			if (_row.action == StoryAction.CH_APPEAR) {
+				_appear = _row;
 				_face = _appear.face;
-			} else if (_appear != null && mListStoryData[i].who == _appear.who) {
-				_face = mListStoryData[i].face;
+			} else if (_appear != null && _row.who == _appear.who) {
+				_face = _row.face;
 			}
 		}
 		SetBg(_bgImg);

@@ -115,12 +115,12 @@ public class AlbumAndEndingTests : GameFixture, IDisposable
 		Assert.Single(File.ReadAllLines(Path.Combine(dataDir, "twitter_posts.txt")));
 	}
 
-	// Day 17 with b1's happy points at his condition (100): the ending choice from Main, b1's SPECIAL ending played to its end.
+	// Day 17 with b1's happy points at his condition (310): the ending choice from Main, b1's SPECIAL ending played to its end.
 	void PlayB1Ending(Action setUp)
 	{
 		StartAtMain(() => {
 			Save.day = 17;
-			Save.dicCharacterData[CharacterList.b1].selectHappyPoint.data = 100;
+			Save.dicCharacterData[CharacterList.b1].selectHappyPoint.data = 310;
 			setUp();
 		});
 		Click("OnClickBtEndingChoice");

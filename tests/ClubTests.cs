@@ -169,4 +169,12 @@ public class ClubTests : GameFixture
 		Assert.Equal("수영부 운동복", club.mClubCabinetManager.clubLookItemManagers[0].labelName.text);
 		Assert.Single(BCSceneManager.Instance.sceneStack);
 	}
+
+	[Fact]
+	public void EachBoysClubStoriesPlayInHisOwnRoom()
+	{
+		foreach (CharacterList who in new[] { CharacterList.b1, CharacterList.b2, CharacterList.b3, CharacterList.b4, CharacterList.b5 })
+			foreach (string story in new[] { "EPILOGUE_1", "EPILOGUE_2", "EPILOGUE_3", "SIDESTORY_1", "SIDESTORY_2" })
+				Assert.Equal("lr_bg_" + (int)who, XmlParser.Read<StoryXmlData>(string.Format("Xml/Story/{0}_{1}_NONE_NONE", who, story))[0].bgImg);
+	}
 }

@@ -174,6 +174,17 @@ public class LookTests : GameFixture
 	}
 
 	[Fact]
+	public void EndingChoicesPanelShowsOnlyWhileAnEndingIsSelected()
+	{
+		Enter(SceneList.EndingChoice, 17, StoryType.ENDING);
+		BtEndingManager everyone = Array.Find(Find<EndingChoice>().GetComponentsInChildren<BtEndingManager>(), b => b.mWho == CharacterList.g1);
+		foreach (bool selected in new[] { true, false, true }) {
+			everyone.OnClickBtEnding();
+			Assert.Equal(selected, Look().Contains("DataObj/labelName: 모두와의 엔딩"));
+		}
+	}
+
+	[Fact]
 	public void TheBannerHearsOfOneAdOnceStarted()
 	{
 		int received = 0;

@@ -253,6 +253,29 @@ public class StoryTests : GameFixture, IDisposable
 		Restart();
 		m = PlayStory(new StoryData(CharacterList.b1, 1, StoryType.EPISODE, EndingType.NONE), true);
 		Assert.Equal(Rows(Episode)[0].ment, m.mStoryBoxManager.labelMent.text);
+
+		// A story left in its CHARGE script shows what the plain script left before the paid answer.
+		Restart();
+		StoryData date = new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE);
+		m = PlayStory(date, true);
+		Save.money = 100;
+		rows = Rows("b1_VOLUNTEERDATE_3_NONE_NONE");
+		for (int i = 0; i < rows.FindIndex(r => r.action == StoryAction.CHARGECHOICE); i++) {
+			Advance(m, rows[i]);
+		}
+		EngineLoop.Run(1f);
+		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceChargeLayout);
+		EngineLoop.Run(0.2f);
+		m.mStoryBoxManager.OnClickBtNext();
+		EngineLoop.Run(3f);
+		shown = BodyAndFace(m);
+
+		Restart();
+		m = PlayStory(date, true);
+		Assert.Equal(StoryState.CHARGE, m.mStoryData.storyState);
+		Assert.Equal(Rows("b1_VOLUNTEERDATE_3_CHARGE_NONE")[1].ment, m.mStoryBoxManager.labelMent.text);
+		Assert.Equal(shown, BodyAndFace(m));
+		Assert.Equal(rows[0].bgm, AudioController.currentMusic);
 	}
 
 	[Fact]

@@ -6,7 +6,8 @@ using Xunit;
 
 /// <summary>
 /// A whole game: the scripts the flow asks for on every boy's route, and b2's route played day by day
-/// from Choice to his ending. Main loads the bundles from the tests' CDN (TestCdn).
+/// from Choice to his ending, which opens while the boys never dated stay locked. Main loads the bundles
+/// from the tests' CDN (TestCdn).
 /// </summary>
 public class WholeGameTests : GameFixture, IDisposable
 {
@@ -97,11 +98,22 @@ public class WholeGameTests : GameFixture, IDisposable
 			Assert.Equal(day + 1, Save.day);
 		}
 
+		// The rest of the play: the outfits that the dates and exams ask for (the heroine's charm 120 at the
+		// second exam, 170 with its reward; his festival uniform) and both exams passed.
+		foreach (string part in new[] { "g1_top_3", "g1_hair_3", "g1_bottom_3", "g1_face_1_3", "g1_top_2", "g1_hair_2", "g1_bottom_2",
+			"g1_top_7", "g1_bottom_7", "g1_hair_7", "g1_face_1_7" })
+			Save.dicCharacterData[CharacterList.g1].AddInventory(part);
+		Save.dicCharacterData[CharacterList.b2].AddInventory("b2_top_3");
+		Save.getHappyPointOfMeetFile.add("g1_TEST_1_NONE_SPECIAL");
+		Save.getHappyPointOfMeetFile.add("g1_TEST_2_NONE_SPECIAL");
+
 		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.EndingChoice.ToString());
 		EngineLoop.Run(1f);
 		GameObject endingChoice = GameObject.Find("EndingChoice");
-		BtEndingManager b2 = endingChoice.GetComponentsInChildren<BtEndingManager>().First(b => b.mWho == CharacterList.b2);
+		BtEndingManager[] buttons = endingChoice.GetComponentsInChildren<BtEndingManager>();
+		BtEndingManager b2 = buttons.First(b => b.mWho == CharacterList.b2);
 		Assert.Equal(ButtonState.NSELECT, b2.mState);
+		Assert.All(buttons.Where(b => b.mWho != CharacterList.g1 && b != b2), b => Assert.Equal(ButtonState.BLOCK, b.mState));
 		b2.OnClickBtEnding();
 		endingChoice.GetComponentInChildren<ResultManager>().OnClickBtEnding();
 		EngineLoop.Run(1f);
