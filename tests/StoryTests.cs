@@ -197,10 +197,12 @@ public class StoryTests : GameFixture, IDisposable
 		Assert.True(m.mStoryBoxManager.btNext.isEnabled);
 	}
 
-	[Fact]
-	public void AChoiceRightAfterAnotherStaysShownUntilItIsAnswered()
+	static readonly StoryData VolunteerDate = new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE);
+
+	// b1's day-3 date played in progress up to its paid answer, that answer paid, and on to the CHARGE script's choice.
+	StoryManager PayOnB1sVolunteerDate()
 	{
-		StoryManager m = PlayStory(new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE), true);
+		StoryManager m = PlayStory(VolunteerDate, true);
 		Save.money = 100;
 		List<StoryXmlData> rows = Rows("b1_VOLUNTEERDATE_3_NONE_NONE");
 		int choice = rows.FindIndex(r => r.action == StoryAction.CHARGECHOICE);
@@ -211,9 +213,15 @@ public class StoryTests : GameFixture, IDisposable
 		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceChargeLayout);
 		EngineLoop.Run(0.2f);
 		m.mStoryBoxManager.OnClickBtNext();
-
-		// The paid answer's close is still pending while the CHARGE script's choice opens.
 		EngineLoop.Run(3f);
+		return m;
+	}
+
+	[Fact]
+	public void AChoiceRightAfterAnotherStaysShownUntilItIsAnswered()
+	{
+		// The paid answer's close is still pending while the CHARGE script's choice opens.
+		StoryManager m = PayOnB1sVolunteerDate();
 		List<StoryXmlData> charge = Rows("b1_VOLUNTEERDATE_3_CHARGE_NONE");
 		Assert.Equal(StoryAction.CHOICE, charge[1].action);
 		Assert.True(m.mChoiceManager.choiceButtonsObj.activeSelf);
@@ -256,26 +264,14 @@ public class StoryTests : GameFixture, IDisposable
 
 		// A story left in its CHARGE script shows what the plain script left before the paid answer.
 		Restart();
-		StoryData date = new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE);
-		m = PlayStory(date, true);
-		Save.money = 100;
-		rows = Rows("b1_VOLUNTEERDATE_3_NONE_NONE");
-		for (int i = 0; i < rows.FindIndex(r => r.action == StoryAction.CHARGECHOICE); i++) {
-			Advance(m, rows[i]);
-		}
-		EngineLoop.Run(1f);
-		m.mChoiceManager.OnClickBtChoice(m.mChoiceManager.mChoiceChargeLayout);
-		EngineLoop.Run(0.2f);
-		m.mStoryBoxManager.OnClickBtNext();
-		EngineLoop.Run(3f);
-		shown = BodyAndFace(m);
+		shown = BodyAndFace(PayOnB1sVolunteerDate());
 
 		Restart();
-		m = PlayStory(date, true);
+		m = PlayStory(VolunteerDate, true);
 		Assert.Equal(StoryState.CHARGE, m.mStoryData.storyState);
 		Assert.Equal(Rows("b1_VOLUNTEERDATE_3_CHARGE_NONE")[1].ment, m.mStoryBoxManager.labelMent.text);
 		Assert.Equal(shown, BodyAndFace(m));
-		Assert.Equal(rows[0].bgm, AudioController.currentMusic);
+		Assert.Equal(Rows("b1_VOLUNTEERDATE_3_NONE_NONE")[0].bgm, AudioController.currentMusic);
 	}
 
 	[Fact]
