@@ -85,7 +85,7 @@ public class AlbumIllustItemManager : MonoBehaviour {
 			ani.enabled = false;
 			ChangeDepthOfImageTop();
 			
-			coverImage[(int)PlaceType.TOP].transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+			coverImage[(int)PlaceType.TOP].transform.localRotation = Quaternion.identity;
 		}
 		else {
 			ani.enabled = true;

@@ -115,8 +115,8 @@ public class CharacterData {
 	
 	public int totalHappyPoint {
 		get {
-			// g1's item points are always added; when this is g1 itself they are counted twice.
-			return Singleton<SaveData>.Instance.dicCharacterData[CharacterList.g1].lookHappyPoint
+			// g1's item points are added for every character; g1's own lookHappyPoint is them.
+			return (who == CharacterList.g1 ? 0 : Singleton<SaveData>.Instance.dicCharacterData[CharacterList.g1].lookHappyPoint)
 					+ selectHappyPoint.data
 					+ lookHappyPoint + meetFileHappyPoint;
 		}

@@ -352,7 +352,10 @@ public class CharacterManager : MonoBehaviour {
 			_faceType = FaceType.COMMON;
 
 		if (_faceType != currentFaceType) {
-			string faceSpriteId = GetMakeUpIdOfFaceType (Singleton<LookChangeManager>.Instance.GetCurrentWearPartItemData (LookTypeOfPart.face, who).id, _faceType);
+			LookItemOfPartsData faceData = Singleton<LookChangeManager>.Instance.GetCurrentWearPartItemData (LookTypeOfPart.face, who);
+			if (faceData == null)
+				faceData = Singleton<LookChangeManager>.Instance.GetParItemDataOfDefault (who, LookTypeOfPart.face);
+			string faceSpriteId = GetMakeUpIdOfFaceType (faceData.id, _faceType);
 			string path = string.Format ("Image/LookChange/{0}/{1}", who, faceSpriteId);
 			spritePats [(int)LookTypeOfPart.face].sprite2D = Resources.Load<Sprite> (path);
 			currentFaceType = _faceType;

@@ -105,6 +105,8 @@ public class CharacterManager_Preview : CharacterManager
                   Singleton<CommonFieldManager>.Instance.ControlActiveObj( true, spritePats[ (int)( _partsType ) ].gameObject );
                   
                   LookItemOfPartsData faceData = Singleton<LookChangeManager>.Instance.GetCurrentWearPartItemData(LookTypeOfPart.face, _who);
+                  if( faceData == null )
+                     faceData = Singleton<LookChangeManager>.Instance.GetParItemDataOfDefault(_who, LookTypeOfPart.face);
                   base.SetParts(faceData, faceData.partsType);
                   Singleton<CommonFieldManager>.Instance.ControlActiveObj( true, spritePats[ (int)LookTypeOfPart.faceSub ].gameObject );
                }

@@ -249,8 +249,8 @@ public class CommonFieldManager : Singleton<CommonFieldManager>
 		if (_data != null) {
 			notNull = true;
 		} else {
-			if (_data.GetType () == typeof(string)) {
-				string stringData = _data.ToString ();
+			if (typeof(T) == typeof(string)) {
+				string stringData = _data as string;
 				if (stringData == string.Empty || stringData == string.Empty) {
 					notNull = true;
 				}

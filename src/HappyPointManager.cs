@@ -20,7 +20,6 @@ public class HappyPointManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(aniTime);
 
-		// This destroys only this component. The GameObject and its label remain.
-		Destroy(this);
+		Destroy(gameObject);
 	}
 }

@@ -32,8 +32,8 @@ public class PartItemManager : MonoBehaviour
    
    public void SetValue(CharacterList _who, string _partId, CabinetItemType _cabinetItemType)
    {
-      // A null id or an unknown part still leaves the slot hidden or keeps old data; a found part
-      // updates the display.
+      // A null id hides the slot and clears its data; an unknown part clears the data and keeps
+      // the old display; a found part updates the display.
       if(_partId != null)
       {
          mPartData = Singleton<LookChangeManager>.Instance.GetPartItemDataOfPartsId(_partId);
@@ -59,6 +59,7 @@ public class PartItemManager : MonoBehaviour
       }
       else
       {
+         mPartData = null;
          Singleton<CommonFieldManager>.Instance.ControlActiveObj(false, gameObject);
       }
    }

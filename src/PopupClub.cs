@@ -16,7 +16,7 @@ public class PopupClub : BCLayer_Ann
 	private CharacterList mWho;
 	
 	/// <summary>
-	/// Locks further door and cancel clicks once a door is chosen, until the popup closes.
+	/// Locks further door and cancel clicks once a door is chosen, until the popup opens again.
 	/// </summary>
 	private bool isSelected = false;
 
@@ -24,6 +24,7 @@ public class PopupClub : BCLayer_Ann
 	{
 		base.AfterSetData();
 
+		isSelected = false;
 		mWho = (CharacterList)data;
 		mCharacterManager.Init(CharacterList.g1);
 	}

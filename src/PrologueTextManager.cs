@@ -90,9 +90,12 @@ public class PrologueTextManager : MonoBehaviour {
 		if (mState != _changeState) {
 			mState = _changeState;
 
-            // Switching to OPEN starts nothing; SetValue does the opening work itself.
+            // Switching to OPEN stops a close still pending from the last text; SetValue does the
+            // opening work itself.
             if (mState == PrologueTextState.CLOSE) {
                 StartCoroutine(WaitInActive(PrologueTextState.CLOSE));
+            } else {
+                StopAllCoroutines();
             }
         }
 	}

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class SaveData : Singleton<SaveData>
 {
@@ -255,19 +256,19 @@ public class SaveData : Singleton<SaveData>
 	public DateTime lastTimeOfGetRewardAttend{	
 		get{
 			// An empty store reads as yesterday, so a first-time player counts as last rewarded a
-			// day ago and is eligible now. The stored text is parsed with the current culture, the
-			// same one ToString used to write it.
+			// day ago and is eligible now. The text is written and parsed in the invariant culture,
+			// so a change of the device's language or a restore from another device reads it back.
 			DateTime returnValue = Singleton<TimeManager>.Instance.Now;
 			if(_lastTimeOfGetRewardAttend.data == string.Empty){
 				returnValue = returnValue.AddDays(-1);
 			}
 			else {	
-				returnValue = Convert.ToDateTime (_lastTimeOfGetRewardAttend.data);			
+				returnValue = Convert.ToDateTime (_lastTimeOfGetRewardAttend.data, CultureInfo.InvariantCulture);			
 			}
 			return returnValue;
 		}
 		set{
-			_lastTimeOfGetRewardAttend.data = value.ToString();
+			_lastTimeOfGetRewardAttend.data = value.ToString(CultureInfo.InvariantCulture);
 			Singleton<CommonFieldManager>.Instance.CloudTempSave();
 		}
 
@@ -291,12 +292,12 @@ public class SaveData : Singleton<SaveData>
 			// Unlike the other time getters, an empty value reads as now, not yesterday.
 			DateTime returnValue = Singleton<TimeManager>.Instance.Now;
 			if(_lastTimeOfDailyMission.data != string.Empty){
-				returnValue = Convert.ToDateTime (_lastTimeOfDailyMission.data);			
+				returnValue = Convert.ToDateTime (_lastTimeOfDailyMission.data, CultureInfo.InvariantCulture);			
 			}
 			return returnValue ;
 		}
 		set{
-			_lastTimeOfDailyMission.data = value.ToString();
+			_lastTimeOfDailyMission.data = value.ToString(CultureInfo.InvariantCulture);
 		}
 
 	}
@@ -309,12 +310,12 @@ public class SaveData : Singleton<SaveData>
 				returnValue = returnValue.AddDays(-1);
 			}
 			else {	
-				returnValue = Convert.ToDateTime (_lastTimeOfIsViewOfPackage.data);			
+				returnValue = Convert.ToDateTime (_lastTimeOfIsViewOfPackage.data, CultureInfo.InvariantCulture);			
 			}
 			return returnValue ;
 		}
 		set{
-			_lastTimeOfIsViewOfPackage.data = value.ToString();
+			_lastTimeOfIsViewOfPackage.data = value.ToString(CultureInfo.InvariantCulture);
 		}
 
 	}
@@ -327,12 +328,12 @@ public class SaveData : Singleton<SaveData>
 				returnValue = returnValue.AddDays(-1);
 			}
 			else {	
-				returnValue = Convert.ToDateTime (_lastTimeOfVideoAdCharge.data);			
+				returnValue = Convert.ToDateTime (_lastTimeOfVideoAdCharge.data, CultureInfo.InvariantCulture);			
 			}
 			return returnValue ;
 		}
 		set{
-			_lastTimeOfVideoAdCharge.data = value.ToString();
+			_lastTimeOfVideoAdCharge.data = value.ToString(CultureInfo.InvariantCulture);
 		}
 
 	}

@@ -160,12 +160,10 @@ public class TopbarManager : MonoBehaviour {
 		RemoveGemAni();
 
 		int _idx = (int)_type;
-		// Only a change in remembered state toggles the object, so repeated scene changes with the
-		// same state do nothing.
-		if (isActive[_idx] != _isActive) {
-			isActive[_idx] = _isActive;
-			Singleton<CommonFieldManager>.Instance.ControlActiveObj(isActive[_idx], uiObjs[_idx]);
-		}
+		// The object follows the remembered state even when it is unchanged, since a temporary
+		// toggle may have left the object otherwise.
+		isActive[_idx] = _isActive;
+		Singleton<CommonFieldManager>.Instance.ControlActiveObj(isActive[_idx], uiObjs[_idx]);
 
 		// Label is refreshed every time, even when no object changed.
 		ResetGemText();

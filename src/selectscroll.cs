@@ -46,7 +46,7 @@ public class selectscroll : MonoBehaviour
 
     private void SetSelect(CharacterList _who)
     {
-        mChoiceMarkManager.Init(firstWho);
+        mChoiceMarkManager.Init(_who);
     }
 
 #region 좌우스크롤
@@ -108,11 +108,12 @@ public class selectscroll : MonoBehaviour
         scrollValue = 0;
     }
     /// <summary>
-    /// Gets no callers in this class.
+    /// Gets no callers in this class: the scroll animation's end calls it, and input unlocks.
     /// </summary>
     private void ScrollEnd(int direction)
     {
-        // Steps the suitor by the direction of the last scroll.
+        IsAnimation = false;
+        // Steps the suitor by the direction of the last scroll, wrapping round at either end.
         int num = (int)mCurrentWho;
         mCurrentWho = (CharacterList)(num + (int)mScrollDirection);
        
@@ -123,7 +124,7 @@ public class selectscroll : MonoBehaviour
         }
         else if (temp < 1)
         {
-            mCurrentWho = firstWho;
+            mCurrentWho = lastWho;
         }
         SetSelect(mCurrentWho);
         InitScrollData();

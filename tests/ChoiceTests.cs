@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -123,6 +124,23 @@ public class ChoiceTests : GameFixture
 		EngineLoop.Run(0.5f);
 		Assert.Equal("Story", Current());
 		Assert.Equal("b3_VOLUNTEERDATE_3_NONE_NONE", Story().mStoryData.fileName);
+	}
+
+	[Fact]
+	public void SwipesOnTheStripStepTheMarkAndWrapRound()
+	{
+		Choice choice = EnterChoice(3, StoryType.VOLUNTEERDATE);
+		selectscroll strip = choice.mChoiceItemManager.GetComponentInChildren<selectscroll>();
+		MethodInfo scrollEnd = typeof(selectscroll).GetMethod("ScrollEnd", BindingFlags.Instance | BindingFlags.NonPublic);
+		// Two swipes to the left, each ended by its animation's event: b1, b5, b4.
+		for (int i = 0; i < 2; i++) {
+			strip.OnPress(true);
+			strip.OnDrag(new Vector2(-40f, 0f));
+			strip.OnPress(false);
+			scrollEnd.Invoke(strip, new object[] { 0 });
+		}
+		Assert.Equal(CharacterList.b4, strip.mCurrentWho);
+		Assert.Equal(CharacterList.b4, strip.mChoiceMarkManager.mCurrentWho);
 	}
 
 	[Fact]

@@ -34,6 +34,16 @@ public class SaveAndDataTests : GameFixture
 	}
 
 	[Fact]
+	public void AStoredClassIsReadByFieldNameWhateverTheOrder()
+	{
+		SaveDataType.MD5Prefs.mSetString("key_userName", "secondName#s1#하나#s2#firstName#s1#김");
+		SaveData save = Singleton<SaveData>.Instance;
+		save.Init();
+		Assert.Equal("김", save.userName.getClass().firstName);
+		Assert.Equal("하나", save.userName.getClass().secondName);
+	}
+
+	[Fact]
 	public void XmlTablesAreAllRead()
 	{
 		GetXmlData data = Singleton<GetXmlData>.Instance;

@@ -195,6 +195,36 @@ public class StoryTests : GameFixture, IDisposable
 		Assert.Equal(ChoiceSeq.CHOICE2, m.mStoryData.choiceSeq);
 		Assert.Equal(rows[choice + 1].ment, m.mStoryBoxManager.labelMent.text);
 		Assert.True(m.mStoryBoxManager.btNext.isEnabled);
+
+		// The "+N" of the answer shows for 1.5 s, then it is gone.
+		Transform points = m.mChoiceManager.mChoiceLayout[1].happyPointParentObj.transform;
+		Assert.Equal("+" + rows[choice].choice2_point, points.GetComponentInChildren<HappyPointManager>().labelPoint.text);
+		EngineLoop.Run(1.5f);
+		Assert.Equal(0, points.childCount);
+	}
+
+	[Fact]
+	public void AFaceChangeWithTheFaceSlotEmptiedShowsTheDefaultFaceInThatMood()
+	{
+		StoryManager m = PlayStory(new StoryData(CharacterList.b1, 1, StoryType.EPISODE, EndingType.NONE), true);
+		// A part wear that finds no part data empties the slot.
+		Singleton<LookChangeManager>.Instance.SetItemToWear(ItemType.LOOKPARTS, CharacterList.b2, null, LookTypeOfPart.face, false);
+		m.mCharacterManager.StoryInit(CharacterList.b2, FaceType.SAD);
+		Assert.Equal("b2_face_3", m.mCharacterManager.spritePats[5].sprite2D.name);
+	}
+
+	[Fact]
+	public void APrologueTextOpenedRightAfterTheLastOneClosedStaysShown()
+	{
+		PrologueTextManager text = PlayStory(new StoryData(CharacterList.g1, 0, StoryType.PROLOGUE, EndingType.NONE), true).mPrologueTextManager;
+		text.SetValue(StoryAction.PROLOGUETEXT, "1");
+		EngineLoop.Run(1f);
+		text.SetValue(StoryAction.NONE, null);
+		EngineLoop.Run(0.5f);
+		text.SetValue(StoryAction.PROLOGUETEXT, "2");
+		EngineLoop.Run(1.5f);
+		Assert.True(text.dataObj.activeSelf && text.bgObj.activeSelf && text.blockCollider.enabled);
+		Assert.Equal("2", text.LabelprologueText.text);
 	}
 
 	static readonly StoryData VolunteerDate = new StoryData(CharacterList.b1, 3, StoryType.VOLUNTEERDATE, EndingType.NONE);

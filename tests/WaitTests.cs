@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,24 @@ public class WaitTests : GameFixture
 		wait = Show();
 		Assert.Equal(2 * reward, Save.money);
 		Assert.Contains(wait.layers, l => l is PopupAttend);
+	}
+
+	[Fact]
+	public void AttendanceKeepsItsDayWhenTheDevicesLanguageChanges()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		try {
+			// Attended yesterday with the device in Korean, back today in English: today pays.
+			CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+			EnterWait(1);
+			Save.lastTimeOfGetRewardAttend = Singleton<TimeManager>.Instance.Now.AddDays(-1);
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Wait wait = Show();
+			Assert.Equal(2 * Singleton<CommonFieldManager>.Instance.rewardOfAttent, Save.money);
+			Assert.Contains(wait.layers, l => l is PopupAttend);
+		} finally {
+			CultureInfo.CurrentCulture = before;
+		}
 	}
 
 	[Fact]

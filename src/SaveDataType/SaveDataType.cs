@@ -243,7 +243,7 @@ namespace SaveDataType
 		public mList(string key)
 		{
 			_key = key;
-			_data = _defaultValue;
+			_data = new List<T>(_defaultValue);
 		}
 		
 		public List<T> data
@@ -333,7 +333,7 @@ namespace SaveDataType
 		public mDictionary(string key)
 		{
 			_key = key;
-			_data = _defaultValue;
+			_data = new Dictionary<K, V>(_defaultValue);
 		}
 		
 		//딕셔너리에 데이터 파기
@@ -648,19 +648,11 @@ namespace SaveDataType
 			Debug.Log(sb.ToString());
 			
 			
-			// The pair is removed along with one neighbouring separator: the preceding one if
-			// present, otherwise the following one, otherwise the pair alone when it is the only
-			// entry.
-			if(trueList.Contains("#s2#"+sb.ToString()))
-			{
-				trueList = trueList.Replace("#s2#"+sb.ToString(), string.Empty);
-			}
-			else if(trueList.Contains(sb.ToString() + "#s2#"))
-			{
-				trueList = trueList.Replace(sb.ToString()+"#s2#", string.Empty);
-			}
-			else
-				trueList = trueList.Replace(sb.ToString(), string.Empty);
+			// Only the entry equal to the pair is removed, with its separator; an entry that merely
+			// contains the pair's text (row 21 for row 1) stays.
+			List<string> entries = new List<string>(Regex.Split(trueList, "#s2#"));
+			entries.Remove(sb.ToString());
+			trueList = string.Join("#s2#", entries.ToArray());
 		}
 		
 		void save()
@@ -1018,7 +1010,10 @@ namespace SaveDataType
 		public void RemoveItem(string item)
 		{
 			if(ContainsItem(item))
+			{
 				_data.Remove(item);
+				saveList();
+			}
 		}
 		
 		public bool ContainsItem(string item)
@@ -1204,8 +1199,8 @@ namespace SaveDataType
 						
 						for(int j = 0; j < _field.Length; j++)
 						{
-							if(sss[0] == _field[i].Name)
-								standard.SetValue(_data,sss[1],null,_field[i]);
+							if(sss[0] == _field[j].Name)
+								standard.SetValue(_data,sss[1],null,_field[j]);
 							
 						}
 						
@@ -1336,8 +1331,9 @@ namespace SaveDataType
 					sItem.Append(_field[i].Name);
 					sItem.Append("#s1#");
 					
-					// 저장
-					sItem.Append(_field[i].GetValue(_data[mKey]).ToString());
+					// 저장 (a null field, or a null item, is written as an empty string)
+					object value = _data[mKey] != null ? _field[i].GetValue(_data[mKey]) : null;
+					sItem.Append(value != null ? value.ToString() : string.Empty);
 				}
 			}
 			
@@ -1384,8 +1380,8 @@ namespace SaveDataType
 							
 							for(int k = 0; k < _field.Length; k++)
 							{
-								if(sss[0] == _field[j].Name)
-									standard.SetValue(tmpItem, sss[1],null,_field[j]);							
+								if(sss[0] == _field[k].Name)
+									standard.SetValue(tmpItem, sss[1],null,_field[k]);							
 							}
 						}
 
