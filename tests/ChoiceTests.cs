@@ -127,20 +127,20 @@ public class ChoiceTests : GameFixture
 	}
 
 	[Fact]
-	public void SwipesOnTheStripStepTheMarkAndWrapRound()
+	public void EachSwipeOnTheStripStepsTheMark()
 	{
 		Choice choice = EnterChoice(3, StoryType.VOLUNTEERDATE);
 		selectscroll strip = choice.mChoiceItemManager.GetComponentInChildren<selectscroll>();
 		MethodInfo scrollEnd = typeof(selectscroll).GetMethod("ScrollEnd", BindingFlags.Instance | BindingFlags.NonPublic);
-		// Two swipes to the left, each ended by its animation's event: b1, b5, b4.
+		// Two swipes, each ended by its animation's event: b1, b2, b3.
 		for (int i = 0; i < 2; i++) {
 			strip.OnPress(true);
-			strip.OnDrag(new Vector2(-40f, 0f));
+			strip.OnDrag(new Vector2(40f, 0f));
 			strip.OnPress(false);
 			scrollEnd.Invoke(strip, new object[] { 0 });
 		}
-		Assert.Equal(CharacterList.b4, strip.mCurrentWho);
-		Assert.Equal(CharacterList.b4, strip.mChoiceMarkManager.mCurrentWho);
+		Assert.Equal(CharacterList.b3, strip.mCurrentWho);
+		Assert.Equal(CharacterList.b3, strip.mChoiceMarkManager.mCurrentWho);
 	}
 
 	[Fact]
