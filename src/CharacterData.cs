@@ -115,7 +115,7 @@ public class CharacterData {
 	
 	public int totalHappyPoint {
 		get {
-			// g1's item points are added for every character; g1's own lookHappyPoint is them.
+			// g1's item points count for every boy; for g1 they are its own lookHappyPoint, added once.
 			return (who == CharacterList.g1 ? 0 : Singleton<SaveData>.Instance.dicCharacterData[CharacterList.g1].lookHappyPoint)
 					+ selectHappyPoint.data
 					+ lookHappyPoint + meetFileHappyPoint;
