@@ -99,7 +99,7 @@ public class AlbumIllustItemManager : MonoBehaviour {
 			}
 			
 		}
-		Debug.Log(coverImage[0].transform.localRotation);
+		Debug.Log(coverImage[(int)PlaceType.TOP].transform.localRotation);
 	}
 
 	public void ChangeDepthOfImageTop() {

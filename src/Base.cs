@@ -204,7 +204,7 @@ public class Base : MonoBehaviour
 		}
 		if (_seq == 2)
 		{
-			for (int i = 1; i <= 5; i++)
+			for (int i = (int)CharacterList.b1; i <= (int)CharacterList.b5; i++)
 			{
 				_save.dicCharacterData[(CharacterList)i].isBoughtHint = true;
 			}

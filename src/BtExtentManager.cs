@@ -21,7 +21,7 @@ public class BtExtentManager : MonoBehaviour
 
     void Start()
     {
-        SetImage(0);
+        SetImage((int)BtExtentState.COMMON);
     }
 
     private void ChangeState()

@@ -35,13 +35,13 @@ public class ChoiceWrapContent : UIWrapContent
         mCurrentIdx = idx;
 
         // Wraps the counter around five suitors: 0 becomes 5, 6 becomes 1.
-        if (centerWho <= 0)
+        if (centerWho < (int)CharacterList.b1)
         {
-            centerWho = 5;
+            centerWho = (int)CharacterList.b5;
         }
-        else if (centerWho > 5)
+        else if (centerWho > (int)CharacterList.b5)
         {
-            centerWho = 1;
+            centerWho = (int)CharacterList.b1;
         }
 
         if (EventChangeChoiceScrollItem != null)     EventChangeChoiceScrollItem(centerWho, buttonDirection);

@@ -80,7 +80,7 @@ public class GetXmlData : Singleton<GetXmlData>
 
         // Only CharacterList values 1 through 5 get an entry. Rows whose who is outside that range
         // are dropped, and a lookup for another character will throw KeyNotFoundException.
-        for(int i = 1; i <= 5; i++)
+        for(int i = (int)CharacterList.b1; i <= (int)CharacterList.b5; i++)
         {
             Dictionary<ClubDialogueType, List<TalkboxData>> dicTalkboxData = new Dictionary<ClubDialogueType, List<TalkboxData>>();
             // j is cast back to ClubDialogueType, so this assumes the enum values run contiguously
@@ -116,7 +116,7 @@ public class GetXmlData : Singleton<GetXmlData>
 
         // Same 1 to 5 character range as the club talkbox grouping. Characters outside it get no
         // inner dictionary.
-        for(int i = 1; i <= 5; i++)
+        for(int i = (int)CharacterList.b1; i <= (int)CharacterList.b5; i++)
         {
             Dictionary<StoryType, string> dicPopupIsGoData = new Dictionary<StoryType, string>();
             for(int j = 0; j < listPopupIsGoDateData.Count; j++)

@@ -86,9 +86,9 @@ public class PopupCheckChothes : BCLayer_Ann
         characterImage.sprite2D = Resources.Load<Sprite>(fileName);
         iconImage.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(data.iconName, typeof(Sprite)) as Sprite;
 
-        // Lookitem owner value 0 uses a fixed 82 by 112 rect with its top edge at y -51, centered
+        // The heroine's (g1) look items use a fixed 82 by 112 rect with its top edge at y -51, centered
         // on the icon's current x; other owners use the sprite's own size at (0, -61).
-        if ((int)data.whosLookItem == 0)
+        if (data.whosLookItem == CharacterList.g1)
         {
             Vector2 iconPos = (Vector2)iconImage.transform.localPosition;
 

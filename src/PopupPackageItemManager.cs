@@ -109,7 +109,7 @@ public class PopupPackageItemManager : MonoBehaviour
             switch (mData.seq)
             {
                 case 2:
-                    for (int i = 1; i <= 5; i++)
+                    for (int i = (int)CharacterList.b1; i <= (int)CharacterList.b5; i++)
                     {
                         if (Singleton<SaveData>.Instance.dicCharacterData[(CharacterList)i].isBoughtHint)
                         {
@@ -120,7 +120,7 @@ public class PopupPackageItemManager : MonoBehaviour
                     break;
                 case 4:
                     string[] ids = mData.rewardLookId.Split('%');
-                    for (int i = 1; i <= 5; i++)
+                    for (int i = (int)CharacterList.b1; i <= (int)CharacterList.b5; i++)
                     {
                         for (int j = 0; j < ids.Length; j++)
                         {

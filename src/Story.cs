@@ -545,7 +545,7 @@ public class Story : BCScene {
 				if( isGetEpilogue3( _storyData ) == true )
 				{
 					// Character ids 1 to 5 are looped over, and each gets its own epilogue 3.
-					for(int i=1; i<=5; i++)
+					for(int i=(int)CharacterList.b1; i<=(int)CharacterList.b5; i++)
 					{
 						_newData.Add( Singleton<ClubItemManager>.Instance.GetClubItemOfIdNWho<EpilogueItemData>( (CharacterList)i, 3));
 					}
@@ -564,7 +564,7 @@ public class Story : BCScene {
 		bool _allow = true;
 		//바로 엔딩을 보고 나가는 중에는 진행중이지만 방금 본 엔딩과 해금 정보가 반영되어 있지 않으므로 아직 판단하지 않는다.
 		//다른 여주와 모두 엔딩을 본 상태에서 현재 여주와 엔딩을 본다면 이벤트 3 해금.
-		for (int i=1; i<=5; i++) {
+		for (int i=(int)CharacterList.b1; i<=(int)CharacterList.b5; i++) {
 			CharacterList _who = (CharacterList)i;
 			if( _who != _storyData.who )
 			{

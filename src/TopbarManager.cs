@@ -95,29 +95,29 @@ public class TopbarManager : MonoBehaviour {
 		switch(_scene)
 		{
 			case SceneList.Login:
-				_data[0] = false;
-				_data[1] = false;
+				_data[(int)TopbarUIType.UI] = false;
+				_data[(int)TopbarUIType.DATA] = false;
 				break;
 				
 			case SceneList.Main:
-				_data[0] = false;
-				_data[1] = false;
+				_data[(int)TopbarUIType.UI] = false;
+				_data[(int)TopbarUIType.DATA] = false;
 				break;
 
 			case SceneList.Wait: // wait화면
 			case SceneList.Club: // 클럽선택화면
-				_data[0] = true;
-				_data[1] = true;
+				_data[(int)TopbarUIType.UI] = true;
+				_data[(int)TopbarUIType.DATA] = true;
 				SetSnsButtons();
 				break;
 
 			default:
-				_data[0] = true;
-				_data[1] = false;
+				_data[(int)TopbarUIType.UI] = true;
+				_data[(int)TopbarUIType.DATA] = false;
 				break;
 		}
-		SetActiveObj(TopbarUIType.UI, _data[0]);
-		SetActiveObj(TopbarUIType.DATA, _data[1]);
+		SetActiveObj(TopbarUIType.UI, _data[(int)TopbarUIType.UI]);
+		SetActiveObj(TopbarUIType.DATA, _data[(int)TopbarUIType.DATA]);
 	}
 
 	public void SetSnsButtons() {

@@ -114,15 +114,13 @@ public class selectscroll : MonoBehaviour
     {
         IsAnimation = false;
         // Steps the suitor by the direction of the last scroll, wrapping round at either end.
-        int num = (int)mCurrentWho;
-        mCurrentWho = (CharacterList)(num + (int)mScrollDirection);
+        mCurrentWho = (CharacterList)((int)mCurrentWho + (int)mScrollDirection);
        
-        int temp = ((int)mCurrentWho);
-        if(temp>5)
+        if(mCurrentWho > lastWho)
         {
             mCurrentWho = firstWho;
         }
-        else if (temp < 1)
+        else if (mCurrentWho < firstWho)
         {
             mCurrentWho = lastWho;
         }
