@@ -49,11 +49,11 @@ public class CabinetManager : MonoBehaviour
       float percent = (float) Singleton<SaveData>.Instance.dicCharacterData[CharacterList.g1].lookHappyPoint / Singleton<CommonFieldManager>.Instance.maxCharmingPoint;
       this.progressbarCharmingPoint.value = percent;
 
-      double conversion = Mathf.FloorToInt(percent * 100f);
+      int conversion = Mathf.FloorToInt(percent * 100f);
       // The label is capped at 100% but the bar gets the raw ratio; for example 130 of 100 shows
       // 100%.
-      int num = (int) ((!(conversion > 100.0)) ? conversion : 100.0);
-      labelCharmingPercent.text = string.Format("{0}%", num);
+      int shownPercent = conversion > 100 ? 100 : conversion;
+      labelCharmingPercent.text = string.Format("{0}%", shownPercent);
    }
 
    public void SelectSetItem(LookItemOfSetData _setData)

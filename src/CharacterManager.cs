@@ -87,7 +87,7 @@ public class CharacterManager : MonoBehaviour {
 
 	public virtual void StoryInit (CharacterList _who, FaceType _faceType = FaceType.COMMON)
 	{
-		bool isInit = (who != _who) ? true : false;
+		bool isInit = who != _who;
 		if (isInit) {
 			Init (_who, ItemType.LOOKSET, null, _faceType);
 		} else {
@@ -243,7 +243,7 @@ public class CharacterManager : MonoBehaviour {
 					}
 				}
 
-				SetParts (partsData, (LookTypeOfPart)i);
+				SetParts (partsData, partType);
 			}
 		}
 	}

@@ -81,7 +81,7 @@ public class ChoiceItemLayout : MonoBehaviour {
 		spriteCharacter.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(imgName, typeof(Sprite)) as Sprite;
 		
 		labelName.text = mData.name;
-		labelName.color = textColor[(int)mData.intYear];
+		labelName.color = textColor[mData.intYear];
 		labelClass.text = string.Format("[7F7F7FFF]학년[-][3B3B3BFF] {0}학년 {1}반[-]", mData.intYear, mData.intClass);
 		labelClub.text = string.Format("[7F7F7FFF]종목[-][3B3B3BFF] {0}[-]", mData.stringClub);
 		labelInteresting.text = mData.stringInteresting;

@@ -13,7 +13,7 @@ public class ClubItem : ItemData
 
 	public T ConverType<T>() where T : ClubItem
 	{
-		T _item = (T)Convert.ChangeType(FindItem<T>(), typeof(T));
+		T _item = FindItem<T>();
 		return _item.FindItem<T>();
 	}
 

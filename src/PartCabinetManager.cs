@@ -40,7 +40,7 @@ public class PartCabinetManager : MonoBehaviour
    public void SetPartItemValue(LookItemOfSetData _setData)
    {
       // 파츠
-      if((CabinetItemType)_setData.cabinetShowItemType == CabinetItemType.PART)
+      if(_setData.cabinetShowItemType == CabinetItemType.PART)
       {
          Singleton<CommonFieldManager>.Instance.ControlActiveObj(true, gameObject);
          ControlState(PartCabinetState.OPEN);
@@ -52,10 +52,10 @@ public class PartCabinetManager : MonoBehaviour
       }
       
       // Slots 0 to 3 take partsId2 to partsId5 in order, so the array needs at least four slots.
-      partItemManager[0].SetValue(who, _setData.partsId2, (CabinetItemType)_setData.cabinetShowItemType);
-      partItemManager[1].SetValue(who, _setData.partsId3, (CabinetItemType)_setData.cabinetShowItemType);
-      partItemManager[2].SetValue(who, _setData.partsId4, (CabinetItemType)_setData.cabinetShowItemType);
-      partItemManager[3].SetValue(who, _setData.partsId5, (CabinetItemType)_setData.cabinetShowItemType);
+      partItemManager[0].SetValue(who, _setData.partsId2, _setData.cabinetShowItemType);
+      partItemManager[1].SetValue(who, _setData.partsId3, _setData.cabinetShowItemType);
+      partItemManager[2].SetValue(who, _setData.partsId4, _setData.cabinetShowItemType);
+      partItemManager[3].SetValue(who, _setData.partsId5, _setData.cabinetShowItemType);
    }
 
    // 외부에서 구매 및 착용을 했을 때 들어온다.

@@ -63,9 +63,9 @@ public class PopupBuyItem : BCLayer_Ann
 	{
         // g1 part icons get a fixed 75 by 110 rectangle around their current position; other icons
         // use their native size.
-        if((ItemType)(_data.mItemData.itemType) == ItemType.LOOKPARTS && (CharacterList)(_data.mItemData.who) == CharacterList.g1)
+        if(_data.mItemData.itemType == ItemType.LOOKPARTS && _data.mItemData.who == CharacterList.g1)
         {
-			Vector2 pos = (Vector2)spriteImage.transform.localPosition;
+			Vector2 pos = spriteImage.transform.localPosition;
 			float width = 75;
 			float height = 110;
 

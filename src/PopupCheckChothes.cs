@@ -90,7 +90,7 @@ public class PopupCheckChothes : BCLayer_Ann
         // on the icon's current x; other owners use the sprite's own size at (0, -61).
         if (data.whosLookItem == CharacterList.g1)
         {
-            Vector2 iconPos = (Vector2)iconImage.transform.localPosition;
+            Vector2 iconPos = iconImage.transform.localPosition;
 
             float idW = 82f;
             float idH = 112f;

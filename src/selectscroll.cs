@@ -88,14 +88,14 @@ public class selectscroll : MonoBehaviour
         if (value > scrollMount)
         {
             mScrollDirection = ScrollDirection.RIGHT;
-            tempPos = (Vector2)itemRootObj.localPosition;
+            tempPos = itemRootObj.localPosition;
             IsAnimation = true;
             anim.Play(Animator.StringToHash("scrollLeft"));
         }
         else if (value < -scrollMount)
         {
             mScrollDirection = ScrollDirection.LEFT;
-            tempPos = (Vector2)itemRootObj.localPosition;
+            tempPos = itemRootObj.localPosition;
             IsAnimation = true;
             anim.Play(Animator.StringToHash("scrollRight"));
         }

@@ -1596,7 +1596,7 @@ namespace SaveDataType
 			//stringbuilder
 			string temp = sb.ToString().TrimEnd(new[] { ',' });
 			
-			string encryptOfValue =  AES256Cipher.AES_encrypt(temp.ToString());
+			string encryptOfValue =  AES256Cipher.AES_encrypt(temp);
 			PlayerPrefs.SetString(hashOfKey, encryptOfValue);
 		}
 		
