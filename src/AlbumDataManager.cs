@@ -18,12 +18,10 @@ public class AlbumDataManager : MonoBehaviour {
 	
 	public void SetValue(CharacterList _who) {
 		
-		ItemType itemType = ItemType.LOOKSET;
-
 		int i;
 		for(i=0; i<mCharacterManager.Length; i++) {
 			string key = string.Format("{0}_LOOKSET_{1}", _who, setNumber[i]);
-			mCharacterManager[i].Init(_who, itemType, key, FaceType.COMMON);
+			mCharacterManager[i].Init(_who, ItemType.LOOKSET, key, FaceType.COMMON);
 		}
 
 		// Indexes by the enum value, so the list order must follow CharacterList.

@@ -92,8 +92,7 @@ public class AlbumIllustCutManager : MonoBehaviour {
 		
 		// Sprite name uses the numeric character value, e.g. value 2 with a weekend date gives
 		// "ch2_date2".
-		string result = string.Format("ch{0}_{1}", (int)_who, typeName);
-		Image.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(result, typeof(Sprite)) as Sprite;
+		Image.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(string.Format("ch{0}_{1}", (int)_who, typeName), typeof(Sprite)) as Sprite;
 	}
 
 	private IEnumerator WaitBaseAniEnd () {

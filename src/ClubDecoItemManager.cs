@@ -58,9 +58,7 @@ public class ClubDecoItemManager : ClubItemBaseManager
 
 	public override void OnClickButton ()
 	{
-		ClubItemState stateOfButton = mState;
-
-		switch (stateOfButton) {
+		switch (mState) {
 		case ClubItemState.NBUY:
 			if (Singleton<CommonFieldManager>.Instance.CheckLeakMoney (long.Parse (mDetailData.price))) {
 				string titleText = string.Format ("[{0}][{1}] 스토리 오픈![-]", Singleton<ClubItemManager>.Instance.GetTextColorOfStoryType (storyType, mSideStoryData.isSpinoff), mSideStoryData.name);

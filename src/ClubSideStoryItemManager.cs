@@ -68,9 +68,7 @@ public class ClubSideStoryItemManager : ClubItemBaseManager
 
 	public override void OnClickButton ()
 	{
-		ClubItemState stateOfButton = mState;
-
-		switch (stateOfButton) {
+		switch (mState) {
 		case ClubItemState.BUY:
 			StoryData storyData = new StoryData (who, mDetailData.storySeq, storyType, EndingType.NONE);
 			BCSceneManager.Instance.Action (BCSceneManager.ACTION.ACTION_PUSH, SceneList.Story.ToString (), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData (storyData, false));

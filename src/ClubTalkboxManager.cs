@@ -35,8 +35,7 @@ public class ClubTalkboxManager : TalkboxManager {
     protected override float GetWaitTime()
     {
         // Each idle gap between talkboxes is a random value from 12 to 16 seconds.
-        float waitTime = Random.Range(12f, 16f);
-        return waitTime;
+        return Random.Range(12f, 16f);
     }
 
     protected override List<TalkboxData> GetList()

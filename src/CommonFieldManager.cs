@@ -90,8 +90,7 @@ public class CommonFieldManager : Singleton<CommonFieldManager>
 			platform = "Android";
 			#endif
 
-			string url = string.Format ("http://cdn.example/HighSchoolOfPhysical/v{0}/{1}/", Singleton<SaveData>.Instance.resourceDownloadVersion_Last.data, platform);
-			return url;
+			return string.Format ("http://cdn.example/HighSchoolOfPhysical/v{0}/{1}/", Singleton<SaveData>.Instance.resourceDownloadVersion_Last.data, platform);
 		}
 	}
 

@@ -110,9 +110,7 @@ public class Login : BCScene {
             case 0:
                 if (!result)
                 {
-                    string message = string.Empty;
-                    float time = waitTime;
-                    Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(message, time);
+                    Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(string.Empty, waitTime);
 
                     OpenPopupLogin();
                 }
@@ -122,9 +120,7 @@ public class Login : BCScene {
                 // In cloud mode a failure leaves the scene in place with only a toast shown.
                 if (!result)
                 {
-                    string message = string.Empty;
-                    float time = waitTime;
-                    Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(message, time);
+                    Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage(string.Empty, waitTime);
                 }
                 else
                 {

@@ -52,14 +52,12 @@ public class Main : BCScene
         return;
 #endif
 
-        string name = "highschool";
-        Day7OfferwallAds.Instance.ShowPopup(name);
+        Day7OfferwallAds.Instance.ShowPopup("highschool");
     }
 
     void SetTextCupon()
     {
-        string inputText = "코드등록";
-        labelCupon.text = inputText;
+        labelCupon.text = "코드등록";
     }
 
     void SetActiveCupon()
@@ -211,9 +209,8 @@ public class Main : BCScene
         }
 
         HideAd();
-        ChargeTabType type = ChargeTabType.EVENT;
 
-        Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupChargeObj, CallbackPopupEvent, type, null);
+        Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupChargeObj, CallbackPopupEvent, ChargeTabType.EVENT, null);
     }
 
     void CallbackPopupEvent(PopupRespond respond, object obj)

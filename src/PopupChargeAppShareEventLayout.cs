@@ -36,8 +36,7 @@ public class PopupChargeAppShareEventLayout : PopupChargeEventLayout {
 		if(mchargeType == ChargeType.EVENT1){
 			Singleton<CommonFieldManager>.Instance.mSnsShareType = SnsShareType.APPSHARE;
 			sharemessage = Singleton<GetXmlData>.Instance.listSnsMentData[25].ment;
-			string image = "share_00";
-			shareImage = (Texture2D)Singleton<AssetBundleManager>.Instance.getObject(image, typeof(Texture2D));
+			shareImage = (Texture2D)Singleton<AssetBundleManager>.Instance.getObject("share_00", typeof(Texture2D));
 			StartCoroutine(TwitterPost(sharemessage, shareImage));
 		}
 	}

@@ -16,11 +16,8 @@ public class PopupCupon : BCLayer_Ann {
 
     void SetText()
     {
-        string title = "사전 쿠폰";
-        string description = "[454545FF]사전예약을 했다면 코드를 입력해 주세요♪[-]\n[E07642FF]인터넷 연결 확인하기![-]";
-
-        labelTitle.text = title;
-        labelDescription.text = description;
+        labelTitle.text = "사전 쿠폰";
+        labelDescription.text = "[454545FF]사전예약을 했다면 코드를 입력해 주세요♪[-]\n[E07642FF]인터넷 연결 확인하기![-]";
     }
 
     /// <summary>

@@ -5,8 +5,7 @@ public class PopupRewview : BCLayer_Ann {
 
 	private string reviewUrl{
 		get{
-			string url = "https://play.google.com/store/apps/details?id=com.welnebex.highschool";
-			return url;
+			return "https://play.google.com/store/apps/details?id=com.welnebex.highschool";
 		}
 	}
 	public override void StartLayer ()

@@ -36,14 +36,8 @@ public class PopupSetting : BCLayer_Ann
 
 	private void SetImageOfBtGoogle()
 	{
-		string _sprName = null;
-		string _textMent = null;
-
-		_sprName = btGoogleName;
-		_textMent = btGoogleText;
-
-		btGoogle.normalSprite2D = Resources.Load<Sprite>(string.Format("Image/ForScene/Main/{0}", _sprName));
-		labelBtText.text = _textMent;
+		btGoogle.normalSprite2D = Resources.Load<Sprite>(string.Format("Image/ForScene/Main/{0}", btGoogleName));
+		labelBtText.text = btGoogleText;
 	}
 
 	#endregion
@@ -92,9 +86,7 @@ public class PopupSetting : BCLayer_Ann
 		bool _isActive = false;
 
 		_isActive = true;
-		int _temp = Singleton<SaveData>.Instance.isSaveDateCloud.data;
-
-		switch(_temp)
+		switch(Singleton<SaveData>.Instance.isSaveDateCloud.data)
 		{
 		case 0:
 			break;

@@ -434,10 +434,9 @@ public class SaveData : Singleton<SaveData>
 	/// </summary>
 	private void DebugData(string dataStr)
 	{
-		string dataToParse = dataStr;
-		if(dataToParse != string.Empty)
+		if(dataStr != string.Empty)
 		{
-			string[] rawData = dataToParse.Split(new string[]{dataToken1, dataToken2}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] rawData = dataStr.Split(new string[]{dataToken1, dataToken2}, System.StringSplitOptions.RemoveEmptyEntries);
 			
 			for(int i = 0 ; i < rawData.Length; i = i + 2)
 			{
@@ -455,13 +454,12 @@ public class SaveData : Singleton<SaveData>
 
 	public void setAllData(string dataStr)
 	{
-		string dataToParse = dataStr;
-		if(dataToParse != string.Empty)
+		if(dataStr != string.Empty)
 		{
 			// Split drops empty pieces, so the parts alternate key, value only because every value
 			// is non-empty: getAllData writes the empty-value marker instead of nothing. A key
 			// with no value would shift every later pair.
-			string[] rawData = dataToParse.Split(new string[]{dataToken1, dataToken2}, System.StringSplitOptions.RemoveEmptyEntries);
+			string[] rawData = dataStr.Split(new string[]{dataToken1, dataToken2}, System.StringSplitOptions.RemoveEmptyEntries);
 
 			// Steps two at a time and reads rawData[i + 1]; an odd count of pieces (a truncated
 			// string) throws IndexOutOfRange on the last key.
@@ -481,8 +479,7 @@ public class SaveData : Singleton<SaveData>
 		// Init runs after all prefs are written so every wrapper reloads from the restored store;
 		// before this, the in-memory values still hold the pre-restore state.
 		Singleton<SaveData>.Instance.Init ();
-		string temp = "데이터를 로드했습니다.";
-		Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage (temp, 3f);
+		Singleton<BaseSingleton>.Instance.popupManager.CreateToastMessage ("데이터를 로드했습니다.", 3f);
 		if(EventGoogleDataLoadEnd!=null){
 			EventGoogleDataLoadEnd ();
 		}
@@ -517,20 +514,18 @@ public class SaveData : Singleton<SaveData>
 			List<string> keyList = new List<string>();
 			System.Reflection.FieldInfo[] fields = typeof(DataKey).GetFields();
 			System.Reflection.FieldInfo[] characterfields = typeof(CharacterData.DataKey).GetFields();
-			DataKey tempKey = new DataKey();
-			CharacterData.DataKey tempCharacterData = new CharacterData.DataKey();
+			DataKey dataKey = new DataKey();
+			CharacterData.DataKey characterDataKey = new CharacterData.DataKey();
 			// The loop stops one short of the enum length, so the last CharacterList member gets
 			// no keys; Init uses the same bound, and the two must stay aligned.
 			for(int i=0;i<Enum.GetValues(typeof(CharacterList)).Length-1;i++){
-				CharacterList tempWho = (CharacterList)i;
-				System.Text.StringBuilder tempSb = new System.Text.StringBuilder();
+				CharacterList who = (CharacterList)i;
 				for (int j = 0; j < characterfields.Length; j++) {
-					string tempKeyValue = Singleton<SaveData>.Instance.GetKey (tempWho, characterfields [j].GetValue (tempCharacterData).ToString ());
-					keyList.Add(tempKeyValue);
+					keyList.Add(Singleton<SaveData>.Instance.GetKey (who, characterfields [j].GetValue (characterDataKey).ToString ()));
 				}
 			}
 			for (int i = 0; i < fields.Length; i++) {
-				keyList.Add (fields [i].GetValue (tempKey).ToString());
+				keyList.Add (fields [i].GetValue (dataKey).ToString());
 			}
 			return keyList;
 		}

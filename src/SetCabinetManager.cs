@@ -210,9 +210,7 @@ public class SetCabinetManager : MonoBehaviour
 
     public void OnClickBtPrice()
     {
-        ItemState mCurrentState = mState;
-
-        switch (mCurrentState)
+        switch (mState)
         {
             case ItemState.NWEAR:
                 Singleton<LookChangeManager>.Instance.SetItemToWear(ItemType.LOOKSET, CharacterList.g1, selectedItem.mSetData.id, LookTypeOfPart.none, false);

@@ -199,9 +199,7 @@ public class Story : BCScene {
 
 	public void ChangeToNextScene ( StoryData _storyData)
     {
-        string _myNextSceneName;
-		SceneList _nextScene = GetNextScene (_storyData );
-		_myNextSceneName = _nextScene.ToString ();
+        string _myNextSceneName = GetNextScene (_storyData ).ToString ();
 
 		BCSceneManager.ACTION _action = BCSceneManager.ACTION.ACTION_POP;
 
@@ -281,8 +279,7 @@ public class Story : BCScene {
 
 		switch (_currentScene) {
 		case SceneList.Choice:
-			StoryData _storyData = mStoryManager.mStoryData;
-			return Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData ( _storyData, isProcess );
+			return Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData ( mStoryManager.mStoryData, isProcess );
 		case SceneList.Club:
 			ClubTabType _tabType = ClubTabType.CLOSET;
 			switch(mStoryManager.mStoryData.storyType)

@@ -160,8 +160,7 @@ public class StoryCoverManager : MonoBehaviour {
         switch (_who)
         {
             case CharacterList.g1:
-                Vector3 _myPos = characterParentObj.localPosition;
-                _pos = new Vector2(_myPos.x, -1055);
+                _pos = new Vector2(characterParentObj.localPosition.x, -1055);
                 break;
             case CharacterList.b1:
             case CharacterList.b2:

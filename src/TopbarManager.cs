@@ -187,8 +187,7 @@ public class TopbarManager : MonoBehaviour {
 		}
 	}
 	public void OnClickBtGem () {
-		ChargeTabType _type = ChargeTabType.CHARGE;
-		Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupChargeObj, null, _type, null);
+		Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupChargeObj, null, ChargeTabType.CHARGE, null);
 	}
 
 	private void SetGem (long _currentValue, long _gap, bool _aniActive) {

@@ -19,12 +19,9 @@ public class WaitTalkboxManager : TalkboxManager {
 	/// </summary>
 	protected override float GetWaitTime() {
 		// Float Random.Range includes both ends, giving 10 to 13 seconds.
-		float waitTime = Random.Range(10f, 13f);
-		return (waitTime);
+		return Random.Range(10f, 13f);
 	}
 	protected override List<TalkboxData> GetList() { 
-		List<TalkboxData> mList = listData;
-
-		return (mList);
+		return listData;
 	}
 }

@@ -1594,9 +1594,7 @@ namespace SaveDataType
 			}
 			
 			//stringbuilder
-			string temp = sb.ToString().TrimEnd(new[] { ',' });
-			
-			string encryptOfValue =  AES256Cipher.AES_encrypt(temp);
+			string encryptOfValue =  AES256Cipher.AES_encrypt(sb.ToString().TrimEnd(new[] { ',' }));
 			PlayerPrefs.SetString(hashOfKey, encryptOfValue);
 		}
 		
@@ -1612,11 +1610,11 @@ namespace SaveDataType
 			if(mHasKey(key))
 			{
 				string encryptOfValue = PlayerPrefs.GetString(hashOfKey);
-				string a = AES256Cipher.AES_decrypt(encryptOfValue);
+				string decryptOfValue = AES256Cipher.AES_decrypt(encryptOfValue);
 				
 				// Splitting on both separators gives key, value, key, value, read by position. A
 				// repeated key keeps the last value.
-				string[] values = a.Split(new[] {':', ','}, StringSplitOptions.RemoveEmptyEntries );
+				string[] values = decryptOfValue.Split(new[] {':', ','}, StringSplitOptions.RemoveEmptyEntries );
 				
 				for (int i = 0; i < values.Length; i += 2)
 				{
@@ -1639,8 +1637,7 @@ namespace SaveDataType
 		{
 			string hashOfKey = MD5HashFunc(key);
 			// 로드
-			bool b = PlayerPrefs.HasKey(hashOfKey);
-			return b;
+			return PlayerPrefs.HasKey(hashOfKey);
 		}
 		
 		//해당 키 삭제 하기
