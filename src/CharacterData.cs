@@ -68,14 +68,14 @@ public class CharacterData {
 				if(Singleton<LookChangeManager>.Instance.IsBoughtItem
 					(ItemType.LOOKPARTS, 
 					 Singleton<SaveData>.Instance.dicCharacterData[who].inventory.data.ElementAt(i), who)) {
-					LookItemOfPartsData tmp =
+					LookItemOfPartsData partData =
 								  Singleton<LookChangeManager>.Instance.
 							GetPartItemDataOfPartsId(Singleton<SaveData>.
 							    Instance.dicCharacterData[who].inventory.data.ElementAt(i));
-					if(tmp != null && tmp.charmingPoint != null) {
+					if(partData != null && partData.charmingPoint != null) {
 						// charmingPoint must be numeric text; int.Parse throws on anything else
 						// and the whole total fails.
-						_resLookHappy += int.Parse(tmp.charmingPoint);
+						_resLookHappy += int.Parse(partData.charmingPoint);
 					}
 				}
 			}

@@ -72,8 +72,8 @@ public class Choice : BCScene {
 
 
 	private void SetBgm () {
-		SoundString strObj = new SoundString();
-		Singleton<SoundManager>.Instance.SoundPlay(strObj.bgm_ch);
+		SoundString soundString = new SoundString();
+		Singleton<SoundManager>.Instance.SoundPlay(soundString.bgm_ch);
 
 	}
 
@@ -290,31 +290,31 @@ public class Choice : BCScene {
 		BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, SceneList.Story.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData(new StoryData(_who, Singleton<SaveData>.Instance.day, GetNextStoryType(), oldStateData.mEndingType), true));
 	}
 	private StoryType GetNextStoryType () { //다음 스토리에 대한 타입
-		StoryType _st = StoryType.COMMON;
+		StoryType _storyType = StoryType.COMMON;
 		// Date days: 3 volunteer, 7 weekend, 11 festival, 15 shortened class; every other day is
 		// an episode, so COMMON is never returned.
 		switch (Singleton<SaveData>.Instance.day) {
 		case 3:
-			_st = StoryType.VOLUNTEERDATE;
+			_storyType = StoryType.VOLUNTEERDATE;
 			break;
 
 		case 7:
-			_st = StoryType.WEEKENDDATE;
+			_storyType = StoryType.WEEKENDDATE;
 			break;
 			
 		case 11:
-			_st = StoryType.FESTIVALDATE;
+			_storyType = StoryType.FESTIVALDATE;
 			break;
 			
 		case 15:
-			_st = StoryType.SHORTENCLASSDATE;
+			_storyType = StoryType.SHORTENCLASSDATE;
 			break;
 			
 		default:
-			_st = StoryType.EPISODE;
+			_storyType = StoryType.EPISODE;
 			break;
 		}
-		return _st;
+		return _storyType;
 	}
 
 	//--------------- Preview ---------------//

@@ -26,9 +26,9 @@ public class ChoiceChargeLayout : ChoiceLayout {
 
 		choiceBgImg.spriteName = choiceBgNm_Charge;
 
-		string _char = string.Format("btn_p6_3_m{0}", (int)_who);
+		string _spriteName = string.Format("btn_p6_3_m{0}", (int)_who);
 		
-		charImg.sprite2D = Resources.Load<Sprite>(string.Format("Image/ForScene/Story/{0}",_char));
+		charImg.sprite2D = Resources.Load<Sprite>(string.Format("Image/ForScene/Story/{0}",_spriteName));
 		
 		Singleton<CommonFieldManager>.Instance.ControlActiveObj (true, chargeObj);
 		Singleton<CommonFieldManager>.Instance.ControlActiveObj (isCharge, chargePriceObj);

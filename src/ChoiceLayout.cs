@@ -81,18 +81,18 @@ public class ChoiceLayout : MonoBehaviour {
 	/// </summary>
 	public void SetHint(bool _isBest)
 	{
-		int _count = 1;
+		int _spriteNumber = 1;
 		
 		if (_isBest) 
 		{
-			_count = 2;
+			_spriteNumber = 2;
 		}
 		else
 		{
 			thisObj.transform.localScale = new Vector2(0.8f, 0.8f);
 		}
 		
-		spriteBg.spriteName = string.Format ("{0}{1}", bgBaseName, _count);
+		spriteBg.spriteName = string.Format ("{0}{1}", bgBaseName, _spriteNumber);
 	}
 	
 	private void SetInitUI()

@@ -17,12 +17,12 @@ public class ChoiceMarkManager : MonoBehaviour
         if (mCurrentWho != _who)
         {
             // 예전꺼 노멀
-            int intState = (int)mCurrentWho - 1;
+            int previousIndex = (int)mCurrentWho - 1;
             // Skipped when no suitor was selected yet (value 0), since there is no marker to
             // reset.
-            if (intState >= 0)
+            if (previousIndex >= 0)
             {
-                mLayout[intState].ChangeState(ButtonState.NSELECT);
+                mLayout[previousIndex].ChangeState(ButtonState.NSELECT);
             }
 
             // 현재현재 선택

@@ -86,11 +86,11 @@ public class Club : BCScene
     public void SetBgm(CharacterList _who)
     {
         SoundString soundString = new SoundString();
-        var getName = string.Format("{0}_{1}", 
+        var fieldName = string.Format("{0}_{1}", 
                                     "bgm",
                                     _who
                                     );
-        string value = soundString.GetType().GetField(getName).GetValue(soundString) as string;
+        string value = soundString.GetType().GetField(fieldName).GetValue(soundString) as string;
         Singleton<SoundManager>.Instance.SoundPlay(value);
     }
     #endregion

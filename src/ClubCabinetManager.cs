@@ -324,11 +324,11 @@ public class ClubCabinetManager : MonoBehaviour {
         if (isCollectAllSideStory)      
         {
             string folderName = "Image/ForScene/Club/sd_";
-            string maleName = string.Format("{0}{1}", folderName, CharacterList.g1);
-            string femaleName = string.Format("{0}{1}", folderName, who);
+            string girlImagePath = string.Format("{0}{1}", folderName, CharacterList.g1);
+            string boyImagePath = string.Format("{0}{1}", folderName, who);
 
-            spriteSdGirl.sprite2D   = Resources.Load<Sprite>(maleName);
-            spriteSdBoy.sprite2D    = Resources.Load<Sprite>(femaleName);
+            spriteSdGirl.sprite2D   = Resources.Load<Sprite>(girlImagePath);
+            spriteSdBoy.sprite2D    = Resources.Load<Sprite>(boyImagePath);
         }
 
         Singleton<CommonFieldManager>.Instance.ControlActiveObj(isCollectAllSideStory,      sdParentObj);

@@ -30,10 +30,10 @@ public class ClubCharacterExtentManager : MonoBehaviour
 
     public void SetPos()
     {
-        float getPos = hairTransform.localPosition.y;
+        float hairPosY = hairTransform.localPosition.y;
         // Shifts against the hair offset: a hair y of 1214 is 10 above 1204, so the root moves
         // down 10.
-        float difference = getPos - basePosY;
+        float difference = hairPosY - basePosY;
         posTransform.localPosition = new Vector2(posTransform.localPosition.x, posBasePosY - difference);
     }
 

@@ -123,13 +123,12 @@ public class ClubItemManager : Singleton<ClubItemManager>
 
 	public List<T> GetClubItemListOfWho<T> (CharacterList _who) where T : ClubItem
 	{
-		List<T> tempData = GetClubItemList<T> ();
+		List<T> allItems = GetClubItemList<T> ();
 		List<T> returnData = new List<T> ();
 
-		for (int i = 0; i < tempData.Count; i++) {
-			T itemData = tempData [i];
-			if (tempData [i].who == _who) {
-				returnData.Add (tempData [i]);
+		for (int i = 0; i < allItems.Count; i++) {
+			if (allItems [i].who == _who) {
+				returnData.Add (allItems [i]);
 			}
 		}
 
@@ -181,12 +180,11 @@ public class ClubItemManager : Singleton<ClubItemManager>
 		return null;
 	}
 
-	public string GetTextColorOfStoryType (StoryType _storyType, bool _isEpilogue)
+	public string GetTextColorOfStoryType (StoryType _storyType, bool _isSpinoff)
 	{
 		string color = string.Empty;
-		// The flag passed here is the spinoff flag; any true value wins over storyType, and other
-		// story types get an empty color.
-		if (_isEpilogue) {
+		// A spinoff wins over storyType, and other story types get an empty color.
+		if (_isSpinoff) {
 			color = "419BC4FF";
 		} else {
 			switch (_storyType) {

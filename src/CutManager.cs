@@ -56,9 +56,9 @@ public class CutManager : MonoBehaviour {
 		string aniName = string.Format( "{0}_{1}", mAction, _state );
 
 		ani.Play( aniName );
-		float i = ani.GetClip(aniName).length;
+		float clipLength = ani.GetClip(aniName).length;
 		// Invoke looks up WaitAnimation by name; renaming it silently stops the callback.
-		Invoke ("WaitAnimation", i);
+		Invoke ("WaitAnimation", clipLength);
 	}
 
 	private void WaitAnimation()

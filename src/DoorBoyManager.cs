@@ -31,14 +31,14 @@ public class DoorBoyManager : MonoBehaviour
 		mData = Singleton<GetXmlData>.Instance.listChoiceBoyItemData[ (int)who ];
 
 		// 프로필 사진
-		string path1 = string.Format( "Image/ForScene/Wait/Popup/Profile_p4_m{0}", (int)who );
+		string profileImagePath = string.Format( "Image/ForScene/Wait/Popup/Profile_p4_m{0}", (int)who );
 		// The profile picture comes from Resources, but the club interior comes from the asset
 		// bundle.
-		spriteIcon.sprite2D = Resources.Load<Sprite>(path1);
+		spriteIcon.sprite2D = Resources.Load<Sprite>(profileImagePath);
 
 		// 부실 이미지 들어감
-		string path2 = string.Format("lr_bg_{0}", (int)who);
-		spriteInside.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(path2, typeof(Sprite)) as Sprite;
+		string clubRoomImageName = string.Format("lr_bg_{0}", (int)who);
+		spriteInside.sprite2D = Singleton<AssetBundleManager>.Instance.getObject(clubRoomImageName, typeof(Sprite)) as Sprite;
 	
 		// 부실
 		labelClub.text = mData.stringClub;

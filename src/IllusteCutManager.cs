@@ -180,12 +180,12 @@ public class IllusteCutManager : CutManager
         // example, character 2 on a festival date gives (2-1)*5+2 = 7. Story types not listed use
         // slot 0.
         int mentsIndex = ((int)mStoryManager.mStoryData.who - 1) * 5 + story;
-        SnsMentData mSnsMentData = Singleton<GetXmlData>.Instance.listSnsMentData[mentsIndex];
+        SnsMentData snsMentData = Singleton<GetXmlData>.Instance.listSnsMentData[mentsIndex];
 
 		// The message and image are stored in fields so OnTwitterAuth can post them after a login
 		// that happens later.
-		shareMessage = mSnsMentData.ment;
-		shareImage = (Texture2D)Singleton<AssetBundleManager>.Instance.getObject(mSnsMentData.illustName, typeof(Texture2D));
+		shareMessage = snsMentData.ment;
+		shareImage = (Texture2D)Singleton<AssetBundleManager>.Instance.getObject(snsMentData.illustName, typeof(Texture2D));
         Debug.LogError("shareMessage : " + shareMessage);
         Debug.LogError("shareImage.name : " + shareImage.name);
         StartCoroutine(TwitterPost(shareMessage, shareImage));

@@ -284,13 +284,13 @@ public class LookChangeManager : Singleton<LookChangeManager>
                     itemData = GetParItemDataOfDefault(_who, _partType);
                 }
 
-                string setId = null;
+                string partId = null;
 
                 // No matching part data leaves the id null, and the slot is then cleared.
                 if (itemData != null)
-                    setId = itemData.id;
+                    partId = itemData.id;
 
-                SetItemToWearProcess(setId, _partType, _who, _isDefault);
+                SetItemToWearProcess(partId, _partType, _who, _isDefault);
 
                 break;
         }

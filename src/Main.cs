@@ -145,7 +145,6 @@ public class Main : BCScene
         }
         else
         {
-            string test = string.Format("{0}_{1}_{2}_{3}_{4}", CharacterList.g1, StoryType.PROLOGUE, 0, StoryState.NONE, EndingType.NONE);
             if (Singleton<SaveData>.Instance.day == 0)
             {
                 StoryData _storyData = new StoryData(CharacterList.g1, 0, StoryType.PROLOGUE, EndingType.NONE);
@@ -270,9 +269,9 @@ public class Main : BCScene
         {
             case PopupRespond.YES:
                 StoryData _storyData = (StoryData)obj;
-                string test = string.Format("{0}_{1}_{2}_{3}_{4}", _storyData.who, _storyData.storyType, _storyData.day, _storyData.storyState, _storyData.endingType);
-                Object _o = Resources.Load(string.Format("Xml/Story/{0}", test));
-                if (_o != null)
+                string storyFileName = string.Format("{0}_{1}_{2}_{3}_{4}", _storyData.who, _storyData.storyType, _storyData.day, _storyData.storyState, _storyData.endingType);
+                Object storyAsset = Resources.Load(string.Format("Xml/Story/{0}", storyFileName));
+                if (storyAsset != null)
                 {
                     BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_PUSH, SceneList.Story.ToString(), Singleton<CommonFieldManager>.Instance.GetDictionaryDataOfStoryData(_storyData, true));
                 }
@@ -324,13 +323,13 @@ public class Main : BCScene
     void LoadBundle()
     {
         if (Singleton<SaveData>.Instance.resourceDownlodeVersion.data == Singleton<SaveData>.Instance.resourceDownloadVersion_Last.data) {
-            string[] _array = new string[Singleton<CommonFieldManager>.Instance.assetBundleFileList.Length];
+            string[] bundleUrls = new string[Singleton<CommonFieldManager>.Instance.assetBundleFileList.Length];
 
-            for (int i = 0; i < _array.Length; i++) {
-                _array[i] = string.Format("{0}{1}", Singleton<CommonFieldManager>.Instance.URL_ASSETBUNDLE, Singleton<CommonFieldManager>.Instance.assetBundleFileList[i]);
+            for (int i = 0; i < bundleUrls.Length; i++) {
+                bundleUrls[i] = string.Format("{0}{1}", Singleton<CommonFieldManager>.Instance.URL_ASSETBUNDLE, Singleton<CommonFieldManager>.Instance.assetBundleFileList[i]);
             }
 
-            StartCoroutine(Singleton<AssetBundleManager>.Instance.assetBundleRequestArray(_array, Singleton<SaveData>.Instance.resourceDownloadVersion_Last.data));
+            StartCoroutine(Singleton<AssetBundleManager>.Instance.assetBundleRequestArray(bundleUrls, Singleton<SaveData>.Instance.resourceDownloadVersion_Last.data));
         }
     }
 }

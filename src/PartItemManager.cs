@@ -172,9 +172,9 @@ public class PartItemManager : MonoBehaviour
       {
          case ItemState.NBUY:
             // Uses mPartData without a null check, so NBUY needs SetValue to have found a part.
-            string title = string.Format("[454545FF]{0}을(를) 구매하시겠습니까?[-]", mPartData.name);
+            string message = string.Format("[454545FF]{0}을(를) 구매하시겠습니까?[-]", mPartData.name);
 
-            PopupBuyItemClass data = new PopupBuyItemClass(mPartData, mPartData.price, null, title, "의상 구매", null);
+            PopupBuyItemClass data = new PopupBuyItemClass(mPartData, mPartData.price, null, message, "의상 구매", null);
             Singleton<BaseSingleton>.Instance.popupManager.OpenPopup(Singleton<BaseSingleton>.Instance.popupManager.popupBuyItemObj, CallbackPopupBuyPartItem, data, null);
          break;
 

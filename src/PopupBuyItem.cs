@@ -21,16 +21,16 @@ public class PopupBuyItem : BCLayer_Ann
 	{
 		base.StartLayer();
 
-		PopupBuyItemClass d = (PopupBuyItemClass)data;
+		PopupBuyItemClass buyItemData = (PopupBuyItemClass)data;
 
-		labelMessage.text = d.stringMessage;
-		labelPrice.text = d.price;
-		labelTitle.text = d.stringTitle;
+		labelMessage.text = buyItemData.stringMessage;
+		labelPrice.text = buyItemData.price;
+		labelTitle.text = buyItemData.stringTitle;
 		
-		SetMessageNStoryType(d);
-		SetImage(d);
-		SetPosOfImage(d);
-		SetDescriptionData(d);
+		SetMessageNStoryType(buyItemData);
+		SetImage(buyItemData);
+		SetPosOfImage(buyItemData);
+		SetDescriptionData(buyItemData);
 	}
 
 	private void SetMessageNStoryType(PopupBuyItemClass _data)

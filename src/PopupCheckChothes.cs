@@ -92,9 +92,9 @@ public class PopupCheckChothes : BCLayer_Ann
         {
             Vector2 iconPos = iconImage.transform.localPosition;
 
-            float idW = 82f;
-            float idH = 112f;
-            iconImage.SetRect(iconPos.x - idW / 2, -51f, idW, idH);
+            float width = 82f;
+            float height = 112f;
+            iconImage.SetRect(iconPos.x - width / 2, -51f, width, height);
         }
         else
         {

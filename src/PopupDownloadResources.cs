@@ -67,9 +67,9 @@ public class PopupDownloadResources : BCLayer_Ann
 
     private void SetBgm()
     {
-        SoundString temp = new SoundString();
+        SoundString soundString = new SoundString();
 
-        Singleton<SoundManager>.Instance.SoundPlay(temp.bgm_ch);
+        Singleton<SoundManager>.Instance.SoundPlay(soundString.bgm_ch);
     }
 
     IEnumerator ControlBtActive()
@@ -170,9 +170,9 @@ public class PopupDownloadResources : BCLayer_Ann
 
 	}
 	
-	void onDownLoadProgress(float f, int index, int totalSize)
+	void onDownLoadProgress(float progress, int index, int totalSize)
 	{
-		mSlider.value = f;
+		mSlider.value = progress;
 		labelNumber.text = string.Format("[595D67FF]([-][494C55FF]{0}[-][595D67FF] / {1})[-]",index,totalSize);
 		
 		// The tip changes only when the bundle index moves; index is used 1-based, so index 1

@@ -101,14 +101,14 @@ public class PopupResourceBookManager : MonoBehaviour
 	{
 		Vector2 _parantPos = faceParentObj[(int)_seq].transform.localPosition;
 		Vector2 _panelClipOffset = facePanel [(int)_seq].clipOffset;
-		Vector2 _temp = heightGap[(int)_who];
+		Vector2 _gap = heightGap[(int)_who];
 
 		// Offsets are added on each call, so calling SetValue twice shifts the faces twice.
-		_parantPos.y -= _temp.y;
-		_panelClipOffset.y += _temp.y;
+		_parantPos.y -= _gap.y;
+		_panelClipOffset.y += _gap.y;
 
-		_parantPos.x -= _temp.x;
-		_panelClipOffset.x += _temp.x; 
+		_parantPos.x -= _gap.x;
+		_panelClipOffset.x += _gap.x; 
 
 		faceParentObj[(int)_seq].transform.localPosition = _parantPos;
 		facePanel [(int)_seq].clipOffset = _panelClipOffset;

@@ -211,17 +211,17 @@ public class SaveData : Singleton<SaveData>
 	/// starts again from 0 and stores 1.
 	/// </summary>
 	public void SetDicNumberOfMission(MissionType _missionType,bool isInit = false){
-		int tempValue = GetDicNumberOfMission (_missionType);
-		tempValue ++;
-		_dicNumberOfMission.SetData (_missionType.ToString (),tempValue);
+		int missionCount = GetDicNumberOfMission (_missionType);
+		missionCount ++;
+		_dicNumberOfMission.SetData (_missionType.ToString (),missionCount);
 		if (EventChangeMissionNumber != null) {
 			EventChangeMissionNumber ();
 		}
 		int missionId = (int)_missionType;
 		// The achieved event fires once the count reaches limitNumber and on every later increment
 		// too. With a limit of 3, the 3rd, 4th and so on calls all fire it.
-		bool isNext = Singleton<GetXmlData>.Instance.listMissionData [missionId].limitNumber > tempValue ? false : true;
-		if (isNext) {
+		bool isAchieved = Singleton<GetXmlData>.Instance.listMissionData [missionId].limitNumber <= missionCount;
+		if (isAchieved) {
 			if (EventAchieveMission != null) {
 				EventAchieveMission ();
 			}
@@ -393,9 +393,9 @@ public class SaveData : Singleton<SaveData>
 		_numberOfChargeVideo.load(string.Empty);
 
 		for(int i =0;i<Enum.GetValues(typeof(CharacterList)).Length-1;i++){
-			CharacterList tempValue = (CharacterList)i;
+			CharacterList who = (CharacterList)i;
 			// Replaces each CharacterData so its values are reloaded from the restored prefs.
-			Singleton<SaveData>.Instance.dicCharacterData[tempValue] = new CharacterData(tempValue);
+			Singleton<SaveData>.Instance.dicCharacterData[who] = new CharacterData(who);
 		}
 	}
 
@@ -407,22 +407,22 @@ public class SaveData : Singleton<SaveData>
 	/// </summary>
 	public string getAllData()
 	{
-		DataKey objSaveData = new DataKey();
-		List<string> keys = objSaveData.GetAllKeys();
+		DataKey dataKey = new DataKey();
+		List<string> keys = dataKey.GetAllKeys();
 		System.Text.StringBuilder _dataToSave = new System.Text.StringBuilder();
 		for(int i = 0; i < keys.Count; i++)
 		{
 			string key = keys[i];
 			_dataToSave.Append(key);
 			_dataToSave.Append(dataToken1);
-			string obj = SaveDataType.MD5Prefs.mGetString(key, string.Empty);
-			if(obj == string.Empty || obj == null)
+			string value = SaveDataType.MD5Prefs.mGetString(key, string.Empty);
+			if(value == string.Empty || value == null)
 			{
 				_dataToSave.Append(nullStr);
 			}
 			else
 			{
-				_dataToSave.Append(obj);
+				_dataToSave.Append(value);
 			}
 			_dataToSave.Append(dataToken2);
 		}

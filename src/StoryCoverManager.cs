@@ -57,15 +57,15 @@ public class StoryCoverManager : MonoBehaviour {
 
     private void SetBgm()
     {
-        SoundString myString = new SoundString();
-        Singleton<SoundManager>.Instance.SoundPlay(myString.e5);
+        SoundString soundString = new SoundString();
+        Singleton<SoundManager>.Instance.SoundPlay(soundString.e5);
     }
 
     private void SetBg( StoryType _storyType, CharacterList _who, int _day )
     {
         string _fileName = string.Empty;
         bool _isSpinoff = false;
-        bool _openSpinoff = false;
+        bool _isCharacterActive = false;
         bool _isSideActive = false;
         string _sideText = string.Empty;
         // Titles sit at y 402 by default and move to 217 on ending, side story and epilogue
@@ -84,7 +84,7 @@ public class StoryCoverManager : MonoBehaviour {
             case StoryType.FESTIVALDATE:
             case StoryType.SHORTENCLASSDATE:
                 _fileName = "cover_date";
-                _openSpinoff = true;
+                _isCharacterActive = true;
                 break;
 			case StoryType.ENDING:
 				_titlePos = new Vector2 (0, 217);
@@ -114,7 +114,7 @@ public class StoryCoverManager : MonoBehaviour {
 		break;
 
             default:
-                _openSpinoff = true;
+                _isCharacterActive = true;
                 // The listChoiceBoyItemData list is indexed by who, and its year picks
                 // cover_story{year}.
                 int _myYear = Singleton<GetXmlData>.Instance.listChoiceBoyItemData[(int)_who].intYear;
@@ -123,7 +123,7 @@ public class StoryCoverManager : MonoBehaviour {
         }
 
         labelTitle.transform.localPosition = _titlePos;
-        if (_openSpinoff == true)
+        if (_isCharacterActive == true)
         {
             SetCharacter(_who);
         }
@@ -144,7 +144,7 @@ public class StoryCoverManager : MonoBehaviour {
             labelSideTitle.text = _sideText;
         }
 
-        Singleton<CommonFieldManager>.Instance.ControlActiveObj(_openSpinoff, characterParentObj.gameObject);
+        Singleton<CommonFieldManager>.Instance.ControlActiveObj(_isCharacterActive, characterParentObj.gameObject);
         //스페셜일 경우 활성화
         Singleton<CommonFieldManager>.Instance.ControlActiveObj(_isSpinoff, spinoffObj);
 

@@ -41,8 +41,8 @@ public class TopbarManager : MonoBehaviour {
 	private string getGemSoundString = string.Empty;
 
 	private void Start () {
-		SoundString str = new SoundString();
-		getGemSoundString = str.e2;
+		SoundString soundString = new SoundString();
+		getGemSoundString = soundString.e2;
 		// Gap 0 means no gem sound and no gem animation on first display.
 		SetGem(Singleton<SaveData>.Instance.money, 0, false);
 	}

@@ -47,17 +47,17 @@ public class ValueBoyManager : MonoBehaviour
     void SetDataValue()
     {
         // When no condition matches, the empty default is parsed; the last matching entry wins.
-        HappyEnidngConditionData fResult = new HappyEnidngConditionData();
+        HappyEnidngConditionData conditionData = new HappyEnidngConditionData();
 
         for (int i = 0; i < Singleton<GetXmlData>.Instance.listHappyEndingConditionData.Count; i++)
         {
             if(mWho == Singleton<GetXmlData>.Instance.listHappyEndingConditionData[i].who)
             {
-                fResult = Singleton<GetXmlData>.Instance.listHappyEndingConditionData[i];
+                conditionData = Singleton<GetXmlData>.Instance.listHappyEndingConditionData[i];
             }
         }
 
-        int maxPoint = int.Parse(fResult.value);
+        int maxPoint = int.Parse(conditionData.value);
         int currentPoint = Singleton<SaveData>.Instance.dicCharacterData[mWho].totalHappyPoint;
 
         // Capped at 1, so the slider and label never pass 100%; 30 of 120 points gives 0.25 and

@@ -337,23 +337,23 @@ namespace SaveDataType
 		}
 		
 		//딕셔너리에 데이터 파기
-		public void SetData(K _key, V _value)
+		public void SetData(K dataKey, V _value)
 		{
 			// This saves on every call, even when the value is unchanged.
-			if(!_data.ContainsKey(_key))
-				_data.Add(_key, _value);
+			if(!_data.ContainsKey(dataKey))
+				_data.Add(dataKey, _value);
 			else
-				_data[_key] = _value;
+				_data[dataKey] = _value;
 			
 			save();
 		}
 		
 		//딕셔너리 데이터 지우기
-		public void DeleteData(K _key)
+		public void DeleteData(K dataKey)
 		{
-			if(_data.ContainsKey(_key))
+			if(_data.ContainsKey(dataKey))
 			{
-				_data.Remove(_key);
+				_data.Remove(dataKey);
 				save();
 			}
 			
@@ -517,9 +517,9 @@ namespace SaveDataType
 						// with a longer array still loads.
 						if(int.Parse(ss[i]) < _data.Length)
 						{
-							int t = int.Parse(ss[i]);
-							add(t);
-							_data[t] = true;
+							int index = int.Parse(ss[i]);
+							add(index);
+							_data[index] = true;
 						}
 					}
 				}
