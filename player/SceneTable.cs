@@ -1,4 +1,4 @@
-// The scene table: what the game's scene files would say, as far as the code needs it (SPEC.md, SceneTable).
+// The scene table: what the game's scene files would say, as far as the code needs it.
 // Keys are "Type.field"; a component field not named here is the scene's own component of that type or a new
 // child, a GameObject field a new inactive child. `children` places the components no field names (buttons,
 // rows, pages), `elementValues` gives array elements and such children their own values. Grouped per scene.

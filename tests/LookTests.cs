@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// What the player offers: the objects a holder hides sit inside it, `look` names the handlers `click` reaches,
-/// an emptied input is empty text; and the data and banner the README and the issue quote.
+/// an emptied input is empty text; and the data and banner the README quotes.
 /// </summary>
 public class LookTests : GameFixture
 {

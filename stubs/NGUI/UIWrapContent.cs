@@ -15,11 +15,11 @@ public class UIWrapContent : MonoBehaviour {
 
 	protected virtual void Start() {
 		int n = transform.childCount;
-		for (int i = 0; i < n; i++) transform.GetChild(i).localPosition = new Vector2(Slot0(i, n) * itemSize, 0f);
+		for (int i = 0; i < n; i++) transform.GetChild(i).localPosition = new Vector2(StartSlot(i, n) * itemSize, 0f);
 		if (n > 0) UpdateItem(transform.GetChild(0), 0);
 	}
 
-	static int Slot0(int i, int n) { return i <= (n - 1) / 2 ? i : i - n; }
+	static int StartSlot(int i, int n) { return i <= (n - 1) / 2 ? i : i - n; }
 
 	int SlotOf(Transform t) { return itemSize == 0 ? 0 : Mathf.RoundToInt(t.localPosition.x / itemSize); }
 

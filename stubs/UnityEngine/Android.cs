@@ -21,8 +21,7 @@ namespace UnityEngine {
 				"(" + string.Join(", ", args ?? new object[0]) + ")");
 			// The banner view loads an ad when it is started; the listener hears of it on the next frame.
 			if (className == BannerClass && listener != null && methodName == "startBannerAd") {
-				AndroidJavaProxy l = listener;
-				EngineLoop.Post(() => l.Invoke("AdLoadSuccess"));
+				EngineLoop.Post(() => listener.Invoke("AdLoadSuccess"));
 			}
 		}
 

@@ -86,7 +86,7 @@ namespace UnityEngine {
 			}
 			copy.name = srcGo.name + "(Clone)";
 			EngineLoop.Refresh(copy);
-			return original is GameObject ? copy : (Object)map[original];
+			return original is GameObject ? copy : map[original];
 		}
 
 		static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<Component> made) {
